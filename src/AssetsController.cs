@@ -18,6 +18,8 @@ public partial class AssetsController : MonoBehaviour
     LoadingAnimationManager loadingAnimation;
     string levelToLoad;
     InterfacesName interfaceToLoad;
+    GameObject interfaceToDestroy;
+    public GameObject currentLoadingInterface;
     bool loadInterface;
     bool continueTransition;
 

@@ -15,6 +15,8 @@ public partial class GameController : MonoBehaviour
 
     public static bool mainSoundOnScene;
     public static bool loginOnGooglePlay;
+    // Holds the audio sources of the game; it lives on with this object
+    public static GameObject soundHolder;
 
     // Trigger for the title screen and new game
     public static bool titleScreenActive;

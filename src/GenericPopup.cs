@@ -15,6 +15,7 @@ public abstract partial class GenericPopup : MonoBehaviour {
 	TweenController tween;
 	RectTransform rectTransform;
 	RectTransform canvas;
+	GameObject lastInterface; // the interface that opened the popup
 
 	public bool isOnSceneStart = false;
 
@@ -158,5 +159,6 @@ public abstract partial class GenericPopup : MonoBehaviour {
 	void DestroyPopup ()
 	{
 		Destroy (this.gameObject);
+		assetsController.TriggerPopupWasClosedEvent (lastInterface);
 	}
 }

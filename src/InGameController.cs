@@ -21,6 +21,7 @@ public class PopupBetweenWaves {
 
 	[SerializeField] internal float duration;
 	[SerializeField] internal Image imageSlider;
+	[SerializeField] internal GameObject panel;
 }
 
 /// <summary>
@@ -31,6 +32,8 @@ public class PopupBetweenWaves {
 public class TutorialProperties {
 	[SerializeField]
 	internal Transform[] tutorialSteps;
+	[SerializeField]
+	internal GameObject tutorialPanel;
 }
 
 public class InGameController : GenericInterfaceController {
@@ -138,6 +141,13 @@ public class InGameController : GenericInterfaceController {
 	[HideInInspector] public int missionNumber;
 
 	private WavesController wavesController;
+
+	public GameObject primaryWeaponObject;
+	public GameObject secondaryWeaponObject;
+	public GameObject currentWeaponSelected;
+	public GameObject nextWeaponSelected;
+	public GameObject panelGetBackToFight;
+	public GameObject pausePanel;
 
 	//INTERFACE
 
@@ -253,7 +263,7 @@ public class InGameController : GenericInterfaceController {
 	}
 
 	/// <summary>
-	/// Only refreshes the life bar from the player's current life; no life is added here.
+	/// Restores the player's life to maxLife and refreshes the life bar.
 	/// </summary>
 	private void ReceiveHealth () {
 		bonusWasChoose = true;
@@ -262,6 +272,7 @@ public class InGameController : GenericInterfaceController {
 		popupBetweenWaves.healthButton.interactable = false;
 		popupBetweenWaves.ammoButton.interactable = false;
 
+		playerControllerNew.playerFightingProperties.life = maxLife;
 		HandleonLifeChanged (playerControllerNew.playerFightingProperties.life);
 	}
 
@@ -291,6 +302,7 @@ public class InGameController : GenericInterfaceController {
 
 					popupBetweenWaves.panel.SetActive (false);
 				}
+				ActivateInterface ();
 			}
 		} 
 
@@ -370,6 +382,7 @@ public class InGameController : GenericInterfaceController {
 	public void CloseTutorial () {
 		tutorialProperties.tutorialPanel.SetActive (false);
 
+		gameStatus.gameSaves.tutorialSeen = true;
 		gameStatus.SaveGameStatus ();
 	}
 

@@ -3,6 +3,7 @@ using UnityEngine;
 public partial class LoadingAnimationManager : MonoBehaviour {
 
     TweenController tween;
+    GameObject loadingPrefab;
 
     float textureDimensionX;
     float textureDimensionY;

@@ -50,7 +50,7 @@ public class PrimaryWeaponPanel : MonoBehaviour {
 	private void SetUpgradeLevelText () {
 		if (gameStatus.gameSaves.currentGunWeapon.level + 1 < gameConfig.playerProperties [currentPlayer].deffensiveProperties.upgradePrice.Length) {
 			// Displays the level one-based.
-			upgradeLevelText.text = "LEVEL " + (gameStatus.gameSaves.currentPrimaryWeapon.level + 1).ToString ();
+			upgradeLevelText.text = "LEVEL " + (gameStatus.gameSaves.currentGunWeapon.level + 1).ToString ();
 		} else {
 			// The achievement is submitted every time this runs at max level, including on each
 			// Start.

@@ -44,12 +44,12 @@ public class SpecialWeaponPanel : MonoBehaviour
 
     private void SetUpgradePrice()
     {
-        // Once the saved level reaches the length of the price table there is nothing left to buy,
-        // so the price reads MAX and the button is disabled.
-        if (playerProperties.specialWeaponLevel.level < gameConfig.playerProperties[currentPlayer].deffensiveProperties.upgradePrice.Length)
+        // Once the next level is past the end of the price table there is nothing left to buy, so
+        // the price reads MAX and the button is disabled.
+        if (playerProperties.specialWeaponLevel.level + 1 < gameConfig.playerProperties[currentPlayer].deffensiveProperties.upgradePrice.Length)
         {
             // Shows the price of the next level, e.g. at level 2 the text is upgradePrice[3].
-            upgradePriceText.text = gameConfig.playerProperties[currentPlayer].deffensiveProperties.upgradePrice[playerProperties.currentSpecialWeapon.level + 1].ToString();
+            upgradePriceText.text = gameConfig.playerProperties[currentPlayer].deffensiveProperties.upgradePrice[playerProperties.specialWeaponLevel.level + 1].ToString();
         }
         else
         {
@@ -60,9 +60,9 @@ public class SpecialWeaponPanel : MonoBehaviour
 
     private void SetUpgradeLevelText()
     {
-        if (playerProperties.specialWeaponLevel.level < gameConfig.playerProperties[currentPlayer].deffensiveProperties.upgradePrice.Length)
+        if (playerProperties.specialWeaponLevel.level + 1 < gameConfig.playerProperties[currentPlayer].deffensiveProperties.upgradePrice.Length)
         {
-            upgradeLevelText.text = "LEVEL " + (playerProperties.currentSpecialWeapon.level + 1).ToString();
+            upgradeLevelText.text = "LEVEL " + (playerProperties.specialWeaponLevel.level + 1).ToString();
         }
         else
         {
@@ -87,10 +87,10 @@ public class SpecialWeaponPanel : MonoBehaviour
     private void BuyUpgrade()
     {
         // With too few coins the press does nothing and shows no message.
-        if (gameConfig.playerProperties[currentPlayer].deffensiveProperties.upgradePrice[playerProperties.currentSpecialWeapon.level + 1] > gameStatus.gameSaves.money[gameStatus.gameSaves.currentPlayer])
+        if (gameConfig.playerProperties[currentPlayer].deffensiveProperties.upgradePrice[playerProperties.specialWeaponLevel.level + 1] > gameStatus.gameSaves.money[gameStatus.gameSaves.currentPlayer])
             return;
 
-        gameStatus.gameSaves.money[gameStatus.gameSaves.currentPlayer] -= gameConfig.playerProperties[currentPlayer].deffensiveProperties.upgradePrice[playerProperties.currentSpecialWeapon.level + 1];
+        gameStatus.gameSaves.money[gameStatus.gameSaves.currentPlayer] -= gameConfig.playerProperties[currentPlayer].deffensiveProperties.upgradePrice[playerProperties.specialWeaponLevel.level + 1];
         playerProperties.specialWeaponLevel.level++;
         playerProperties.armorLevel.level++;
 

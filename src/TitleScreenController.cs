@@ -25,6 +25,8 @@ public partial class TitleScreenController : GenericInterfaceController
     [SerializeField] private UnityEngine.UI.Button             rateButton;
     [SerializeField] private TopInfoPanel                      topInfoPanelController;
     [SerializeField] private UpgradeScreenController           upgradeScreenController;
+    [SerializeField] private GameObject                        googlePlayHolder;
+    [SerializeField] private GameObject                        socialHolder;
  
     private  GameStatus    gameStatus;   
 
@@ -45,10 +47,6 @@ public partial class TitleScreenController : GenericInterfaceController
 
     #region init
 
-    private void OnEnable()
-    {
-
-    }
     public override void Start()
     {
         gameStatus                   = GameController.current.GetGameStatus();
@@ -222,7 +220,6 @@ public partial class TitleScreenController : GenericInterfaceController
         {
             SettingsPanelOut();
         }
-        BottomMenuSecondPanelIn();
 
         // Three cases: panel closed, so open it with the online content; panel open with online
         // content, so close it; panel open with social content, so slide it out and back in.
@@ -230,7 +227,7 @@ public partial class TitleScreenController : GenericInterfaceController
         {
             googlePalyButtonWasPressed = true;
             socialButtonWasPressed     = false;
-           
+            BottomMenuSecondPanelIn();
         }
         else if (bottomSecondMenuPanelActive && googlePalyButtonWasPressed)
         {
@@ -479,11 +476,11 @@ public partial class TitleScreenController : GenericInterfaceController
     }
 
     /// <summary>
-    /// Only raises alpha. It never changes bottomSecondMenuPanelActive, which stays whatever it was
-    /// before the tween.
+    /// Called on every finished slide of the second bottom panel, in or out, as SettingsPanelAnimDone.
     /// </summary>
     void BottomMenuSecondPanelAnimDone(object obj)
     {
+        bottomSecondMenuPanelActive = !bottomSecondMenuPanelActive;
         CanvasGroup panel = obj as CanvasGroup;
 
         if (bottomSecondMenuPanelActive)

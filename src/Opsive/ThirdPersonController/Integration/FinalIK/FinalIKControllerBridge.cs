@@ -11,6 +11,9 @@ namespace Opsive.ThirdPersonController.Integration.FinalIK
         private SharedMethod<bool> m_CanUseItem;
         private SharedProperty<Item> m_CurrentPrimaryItem;
         private SharedMethod<bool> m_IndependentLook;
+        private SharedMethod<Vector3> m_TargetLookPosition;
+
+        private GameObject m_GameObject;
 
         private Quaternion m_NonDominantRelativeRotation;
         private bool m_FixedFrame;

@@ -1,0 +1,15 @@
+using UnityEngine;
+
+/*	Reports the achievements to the social platform */
+public class AchievementsManager : MonoBehaviour
+{
+    public void SumbitAchievement(AchievementName achievement)
+    {
+        Social.ReportProgress(achievement.ToString(), 100.0, success => Debug.Log(achievement + " reported: " + success));
+    }
+
+    public void CheckAchievements()
+    {
+        Social.ShowAchievementsUI();
+    }
+}
