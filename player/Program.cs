@@ -27,8 +27,11 @@ public static class Program
             switch (words[0])
             {
                 case "click":
-                    if (!EngineHost.Click(EngineHost.FindAny(arg)))
-                        Console.WriteLine("no active object to click: " + arg);
+                    GameObject target = EngineHost.FindAny(arg);
+                    if (target == null)
+                        Console.WriteLine("no active object: " + arg);
+                    else if (!EngineHost.Click(target))
+                        Console.WriteLine("not interactable: " + arg);
                     EngineHost.Step();
                     break;
                 case "wait":

@@ -7,7 +7,6 @@ using System.Linq;
 using System.Reflection;
 using System.Text;
 using UnityEngine.EventSystems;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
 namespace UnityEngine
@@ -19,38 +18,31 @@ namespace UnityEngine
 		public static string LastOpenedUrl;
 
 		internal static readonly List<GameObject> s_Objects = new List<GameObject>();
-		internal static readonly List<MonoBehaviour> s_Behaviours = new List<MonoBehaviour>();
-		internal static readonly List<Graphic> s_Fades = new List<Graphic>();
 		internal static readonly List<(string name, Action build)> s_Scenes = new List<(string, Action)>();
 		internal static readonly Dictionary<string, Object> s_Resources = new Dictionary<string, Object>();
+		internal static readonly List<(MonoBehaviour target, string name, double at, int frame)> s_Invokes = new List<(MonoBehaviour, string, double, int)>();
+		internal static int s_PendingScene = -1;
+		static readonly List<MonoBehaviour> s_Behaviours = new List<MonoBehaviour>();
 		static readonly List<Coroutine> s_Coroutines = new List<Coroutine>();
-		static readonly List<InvokeEntry> s_Invokes = new List<InvokeEntry>();
 		static readonly List<(Object obj, double at)> s_Destroys = new List<(Object, double)>();
-		static readonly Dictionary<(Type, string), MethodInfo> s_Methods = new Dictionary<(Type, string), MethodInfo>();
-		static List<Component> s_PendingWake = new List<Component>();
-		static int s_BuildDepth = 0, s_PendingScene = -1;
-		static long s_Phase;
-		internal static Scene s_ActiveScene;
-
-		class InvokeEntry
-		{
-			public MonoBehaviour target;
-			public string name;
-			public double at;
-			public int frame;
-		}
+		static readonly Dictionary<(Type, string, bool), MethodInfo> s_Methods = new Dictionary<(Type, string, bool), MethodInfo>();
+		static readonly List<Component> s_PendingWake = new List<Component>();
+		static int s_BuildDepth;
 
 		// ---------- host API ----------
 
 		public static void RegisterScene(string name, Action build) => s_Scenes.Add((name, build));
 		public static void RegisterResource(string path, Object asset) => s_Resources[path] = asset;
+
+		// The template is in no scene: Find and FindObjectOfType do not see it.
 		public static void RegisterPrefab(string path, Func<GameObject> build)
 		{
-			var template = new GameObject(path.Substring(path.LastIndexOf('/') + 1), true, null);
-			template.m_Builder = build;
+			var template = new GameObject(path.Substring(path.LastIndexOf('/') + 1)) { m_Builder = build, m_ActiveSelf = false };
+			s_Objects.Remove(template);
 			s_Resources[path] = template;
 		}
 
+		// Awake and OnEnable of what is built inside wait until the outermost scope ends.
 		public static IDisposable Building()
 		{
 			s_BuildDepth++;
@@ -59,67 +51,74 @@ namespace UnityEngine
 
 		class Scope : IDisposable
 		{
-			bool m_Closed;
 			public void Dispose()
 			{
-				if (m_Closed) return;
-				m_Closed = true;
 				if (--s_BuildDepth > 0) return;
-				List<Component> list = s_PendingWake;
-				s_PendingWake = new List<Component>();
+				Component[] list = s_PendingWake.ToArray();
+				s_PendingWake.Clear();
 				foreach (Component c in list) Wake(c);
 			}
 		}
 
+		// As quitting would: OnDisable and OnDestroy to every live behaviour (so scripts drop their static
+		// subscriptions; what they throw is logged), then everything is cleared, logs too.
 		public static void Reset()
 		{
+			s_BuildDepth = 0;
+			s_PendingWake.Clear();
+			foreach (GameObject go in Roots()) DestroyNow(go);
 			foreach (GameObject go in s_Objects)
 			{
 				go.m_Destroyed = true;
 				foreach (Component c in go.m_Components) c.m_Destroyed = true;
 			}
 			foreach (Object o in s_Resources.Values) if (o is GameObject) o.m_Destroyed = true;
-			s_Objects.Clear(); s_Behaviours.Clear(); s_Fades.Clear(); s_Scenes.Clear(); s_Resources.Clear();
-			s_Coroutines.Clear(); s_Invokes.Clear(); s_Destroys.Clear(); s_PendingWake.Clear();
-			Log.Clear(); Errors.Clear(); Social.Reported.Clear();
+			s_Objects.Clear(); s_Behaviours.Clear(); s_Scenes.Clear(); s_Resources.Clear();
+			s_Coroutines.Clear(); s_Invokes.Clear(); s_Destroys.Clear();
+			Log.Clear(); Errors.Clear();
 			LastOpenedUrl = null;
-			s_BuildDepth = 0;
 			s_PendingScene = -1;
-			s_ActiveScene = default(Scene);
-			Time.Reset();
-			Random.InitState(0);
-			Screen.width = 1920; Screen.height = 1080;
-			EventSystem.current = null;
+			Time.s_Time = Time.s_Level = 0;
+			Time.s_Frame = 0;
+			Time.timeScale = 1;
+			Random.s_Rng = new System.Random(0);
+			Screen.width = 1920;
+			Screen.height = 1080;
 		}
 
 		public static void Step()
 		{
-			Time.Advance();
-			bool found = true;
-			while (found)
+			Time.s_Frame++;
+			Time.s_Time += Time.Frame * Time.timeScale;
+			Time.s_Level += Time.Frame * Time.timeScale;
+			for (bool found = true; found;)
 			{
 				found = false;
 				foreach (MonoBehaviour b in s_Behaviours.ToArray())
 				{
-					if (b.m_Destroyed || !b.m_Live || b.m_Started) continue;
+					if (!b.m_Live || b.m_Started) continue;
 					b.m_Started = found = true;
-					Send(b, "Start", null);
+					Send(b, "Start");
 				}
 			}
 			SendAll("FixedUpdate");
-			RunCoroutines(1);
 			SendAll("Update");
-			RunCoroutines(2);
-			RunInvokes();
-			RunFades();
+			RunCoroutines(false);
+			foreach (var i in s_Invokes.ToArray())
+			{
+				if (i.frame >= Time.s_Frame || Time.s_Time < i.at - 1e-6) continue;
+				s_Invokes.Remove(i);
+				if (!Send(i.target, i.name)) Debug.LogError("Trying to Invoke method: " + i.target.GetType().Name + "." + i.name + " couldn't be called.");
+			}
 			SendAll("LateUpdate");
-			RunCoroutines(3);
-			double now = Time.s_Time;
+			RunCoroutines(true);
 			foreach (var d in s_Destroys.ToArray())
 			{
-				if (d.at <= now + 1e-6) { s_Destroys.Remove(d); DestroyNow(d.obj); }
+				if (d.at > Time.s_Time + 1e-6) continue;
+				s_Destroys.Remove(d);
+				DestroyNow(d.obj);
 			}
-			if (s_PendingScene >= 0) DoLoadScene();
+			if (s_PendingScene >= 0) LoadScene();
 		}
 
 		public static void Wait(float seconds)
@@ -128,51 +127,33 @@ namespace UnityEngine
 			for (int i = 0; i < frames; i++) Step();
 		}
 
+		// The first active object with that name, or the end of the path "A/B".
 		public static GameObject FindAny(string nameOrPath)
 		{
-			string[] parts = nameOrPath.Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries);
-			if (parts.Length == 0) return null;
-			foreach (GameObject go in ActiveObjects())
-			{
-				if (go.name != parts[0]) continue;
-				Transform t = FindPath(go.transform, parts, 1);
-				if (t != null) return t.gameObject;
-			}
-			return null;
+			string[] parts = nameOrPath.Split('/', StringSplitOptions.RemoveEmptyEntries);
+			return parts.Length == 0 ? null : ActiveObjects().FirstOrDefault(go => PathEndsAt(go.transform, parts));
 		}
 
-		static Transform FindPath(Transform t, string[] parts, int i)
+		static bool PathEndsAt(Transform t, string[] parts)
 		{
-			if (i == parts.Length) return t;
-			foreach (Transform c in t.m_Children.ToArray())
+			for (int i = parts.Length - 1; i >= 0; i--, t = t.m_Parent)
 			{
-				if (c.name != parts[i] || !c.gameObject.activeInHierarchy) continue;
-				Transform r = FindPath(c, parts, i + 1);
-				if (r != null) return r;
+				if (t == null || t.name != parts[i]) return false;
 			}
-			return null;
+			return true;
 		}
 
 		public static bool Click(GameObject go)
 		{
 			if (go == null || !go.activeInHierarchy) return false;
-			var data = new PointerEventData(EventSystem.current) { pointerPress = go, position = go.transform.position };
+			var data = new PointerEventData();
 			bool any = Deliver<IPointerDownHandler>(go, h => h.OnPointerDown(data));
 			any |= Deliver<IPointerUpHandler>(go, h => h.OnPointerUp(data));
 			any |= Deliver<IPointerClickHandler>(go, h => h.OnPointerClick(data));
 			Button b = go.GetComponent<Button>();
-			if (b != null && b.enabled && b.IsInteractable())
-			{
-				any = true;
-				Guard(() => b.onClick.Invoke());
-			}
-			Toggle tg = go.GetComponent<Toggle>();
-			if (tg != null && tg.enabled && tg.IsInteractable())
-			{
-				any = true;
-				Guard(() => tg.isOn = !tg.isOn);
-			}
-			return any;
+			if (b == null || !b.enabled || !b.IsInteractable()) return any;
+			Guard(b.onClick.Invoke);
+			return true;
 		}
 
 		static bool Deliver<T>(GameObject go, Action<T> send)
@@ -180,7 +161,7 @@ namespace UnityEngine
 			bool any = false;
 			foreach (Component c in go.m_Components.ToArray())
 			{
-				if (!(c is T h) || c.m_Destroyed || (c is Behaviour be && !be.isActiveAndEnabled)) continue;
+				if (!(c is T h) || c.m_Destroyed || c is Behaviour b && !(b.enabled && go.activeInHierarchy)) continue;
 				any = true;
 				Guard(() => send(h));
 			}
@@ -190,8 +171,7 @@ namespace UnityEngine
 		public static string Show(GameObject root = null)
 		{
 			var sb = new StringBuilder();
-			if (root != null) ShowLine(sb, root, 0);
-			else foreach (GameObject go in Roots()) ShowLine(sb, go, 0);
+			foreach (GameObject go in root != null ? new List<GameObject> { root } : Roots()) ShowLine(sb, go, 0);
 			return sb.ToString();
 		}
 
@@ -199,151 +179,60 @@ namespace UnityEngine
 		{
 			if (!go.activeInHierarchy) return;
 			sb.Append(' ', depth * 2).Append(go.name).Append("  pos=").Append(go.transform.position);
-			CanvasGroup cg = go.GetComponent<CanvasGroup>();
-			if (cg != null) sb.Append("  alpha=").Append(cg.alpha.ToString("0.##", CultureInfo.InvariantCulture)).Append(" interactable=").Append(cg.interactable);
-			Text text = go.GetComponent<Text>();
-			if (text != null) sb.Append("  text=\"").Append((text.text ?? "").Replace("\n", "\\n")).Append('"');
-			Slider slider = go.GetComponent<Slider>();
-			if (slider != null) sb.Append("  slider=").Append(Mathf.F2(slider.value));
-			Image image = go.GetComponent<Image>();
-			if (image != null) sb.Append("  fill=").Append(Mathf.F2(image.fillAmount));
-			Button button = go.GetComponent<Button>();
-			if (button != null) sb.Append("  button=").Append(button.IsInteractable());
+			if (go.GetComponent<CanvasGroup>() is CanvasGroup g) sb.Append("  alpha=").Append(g.alpha.ToString("0.##", CultureInfo.InvariantCulture)).Append(" interactable=").Append(g.interactable);
+			if (go.GetComponent<Text>() is Text t) sb.Append("  text=\"").Append((t.text ?? "").Replace("\n", "\\n")).Append('"');
+			if (go.GetComponent<Slider>() is Slider s) sb.Append("  slider=").Append(Mathf.F2(s.value));
+			if (go.GetComponent<Image>() is Image i) sb.Append("  fill=").Append(Mathf.F2(i.fillAmount));
+			if (go.GetComponent<Button>() is Button b) sb.Append("  button=").Append(b.IsInteractable());
 			sb.Append('\n');
 			foreach (Transform c in go.transform.m_Children.ToArray()) ShowLine(sb, c.gameObject, depth + 1);
 		}
 
 		// ---------- objects ----------
 
-		internal static IEnumerable<GameObject> Roots() => s_Objects.Where(g => !g.m_Destroyed && g.transform.parent == null).ToList();
+		static List<GameObject> Roots() => s_Objects.Where(g => g.transform.m_Parent == null).ToList();
 
-		internal static IEnumerable<GameObject> ActiveObjects()
+		// Depth-first over the roots in creation order, children in sibling order.
+		static List<GameObject> ActiveObjects()
 		{
 			var list = new List<GameObject>();
-			foreach (GameObject r in Roots()) Walk(r, list);
+			foreach (GameObject root in Roots()) Walk(root, list, true);
 			return list;
 		}
 
-		static void Walk(GameObject go, List<GameObject> list)
+		static void Walk(GameObject go, List<GameObject> list, bool activeOnly)
 		{
-			if (!go.activeInHierarchy) return;
+			if (activeOnly && !go.activeInHierarchy) return;
 			list.Add(go);
-			foreach (Transform c in go.transform.m_Children) Walk(c.gameObject, list);
+			foreach (Transform c in go.transform.m_Children) Walk(c.gameObject, list, activeOnly);
 		}
 
-		internal static IEnumerable<Object> FindObjects(Type type)
-		{
-			foreach (GameObject go in ActiveObjects())
-			{
-				if (type.IsInstanceOfType(go)) yield return go;
-				foreach (Component c in go.m_Components.ToArray())
-				{
-					if (type.IsInstanceOfType(c) && !c.m_Destroyed) yield return c;
-				}
-			}
-		}
+		internal static IEnumerable<T> FindObjects<T>() => ActiveObjects().SelectMany(g => g.m_Components).OfType<T>();
 
 		internal static Component AddComponent(GameObject go, Type type)
 		{
-			if (typeof(Transform).IsAssignableFrom(type))
-			{
-				if (type == typeof(RectTransform) && !(go.transform is RectTransform)) ReplaceTransform(go);
-				return go.transform;
-			}
 			foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
 			{
-				foreach (Type t in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
-				{
-					if (t != null && go.GetComponent(t) == null) AddComponent(go, t);
-				}
+				if (!go.m_Components.Any(req.m_Type.IsInstanceOfType)) AddComponent(go, req.m_Type);
 			}
 			var c = (Component)Activator.CreateInstance(type, true);
 			c.m_GameObject = go;
 			go.m_Components.Add(c);
-			if (c is MonoBehaviour mb) s_Behaviours.Add(mb);
-			if (s_BuildDepth > 0) s_PendingWake.Add(c);
-			else Wake(c);
+			if (c is MonoBehaviour b) s_Behaviours.Add(b);
+			WakeOrDefer(c);
 			return c;
 		}
 
-		static void ReplaceTransform(GameObject go)
-		{
-			Transform old = go.transform;
-			var rt = new RectTransform();
-			rt.Attach(go);
-			rt.CopyFrom(old);
-			rt.m_Parent = old.m_Parent;
-			if (rt.m_Parent != null) rt.m_Parent.m_Children[rt.m_Parent.m_Children.IndexOf(old)] = rt;
-			rt.m_Children = old.m_Children;
-			foreach (Transform c in rt.m_Children) c.m_Parent = rt;
-			go.m_Components[0] = rt;
-			go.m_Transform = rt;
-			old.m_Destroyed = true;
-		}
-
+		// Only a registered prefab can be instantiated: its builder makes the copy.
 		internal static Object Instantiate(Object original, Transform parent)
 		{
-			if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
-			GameObject srcGo = original as GameObject ?? (original as Component)?.gameObject;
-			if (srcGo == null) return original.CloneObject();
+			if (!(original is GameObject template) || template.m_Builder == null) throw new ArgumentException("Only a registered prefab can be instantiated.");
 			using (Building())
 			{
-				GameObject result;
-				var map = new Dictionary<Object, Object>();
-				if (srcGo.m_Template)
-				{
-					result = srcGo.m_Builder();
-					result.name = srcGo.name + "(Clone)";
-				}
-				else
-				{
-					result = CloneTree(srcGo, map);
-					result.name = srcGo.name + "(Clone)";
-					foreach (var pair in map)
-					{
-						if (pair.Key is Component from && (!(from is Transform) || from is RectTransform)) CopyFields(from, (Component)pair.Value, map);
-					}
-					result.transform.position = srcGo.transform.position;
-					result.transform.rotation = srcGo.transform.rotation;
-				}
+				GameObject result = template.m_Builder();
+				result.name = template.name + "(Clone)";
 				if (parent != null) result.transform.SetParent(parent, false);
-				if (original is GameObject) return result;
-				return map.TryGetValue(original, out Object o) ? o : result.GetComponent(original.GetType());
-			}
-		}
-
-		static GameObject CloneTree(GameObject src, Dictionary<Object, Object> map)
-		{
-			var go = new GameObject(src.name, src.transform is RectTransform ? new[] { typeof(RectTransform) } : Type.EmptyTypes);
-			go.m_ActiveSelf = src.m_ActiveSelf;
-			go.tag = src.tag;
-			go.transform.CopyFrom(src.transform);
-			map[src] = go;
-			map[src.transform] = go.transform;
-			foreach (Component c in src.m_Components.ToArray())
-			{
-				if (!(c is Transform) && !c.m_Destroyed) map[c] = AddComponent(go, c.GetType());
-			}
-			foreach (Transform child in src.transform.m_Children.ToArray())
-			{
-				GameObject copy = CloneTree(child.gameObject, map);
-				copy.transform.m_Parent = go.transform;
-				go.transform.m_Children.Add(copy.transform);
-			}
-			return go;
-		}
-
-		static void CopyFields(Component from, Component to, Dictionary<Object, Object> map)
-		{
-			if (from is Behaviour fb) ((Behaviour)to).m_Enabled = fb.m_Enabled;
-			for (Type t = from.GetType(); t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component) && t != typeof(Transform); t = t.BaseType)
-			{
-				foreach (FieldInfo f in t.GetFields(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
-				{
-					object v = f.GetValue(from);
-					if (v is Object o && map.TryGetValue(o, out Object m)) v = m;
-					f.SetValue(to, v);
-				}
+				return result;
 			}
 		}
 
@@ -352,157 +241,119 @@ namespace UnityEngine
 			if (obj != null) s_Destroys.Add((obj, Time.s_Time + t));
 		}
 
+		// A component alone, or a GameObject with its children: OnDisable, then OnDestroy, then gone.
 		internal static void DestroyNow(Object obj)
 		{
 			if (obj == null) return;
-			if (obj is GameObject go)
+			if (obj is Component comp)
+			{
+				Destroy(new[] { comp });
+				comp.gameObject.m_Components.Remove(comp);
+			}
+			else if (obj is GameObject go)
 			{
 				var objs = new List<GameObject>();
-				Subtree(go, objs);
-				foreach (GameObject g in objs) foreach (Component c in g.m_Components.ToArray()) Disable(c);
-				foreach (GameObject g in objs) foreach (Component c in g.m_Components.ToArray()) if (c.m_Awoken && c is MonoBehaviour b) Send(b, "OnDestroy", null);
-				foreach (GameObject g in objs)
-				{
-					foreach (Component c in g.m_Components) Kill(c);
-					g.m_Destroyed = true;
-				}
+				Walk(go, objs, false);
+				Destroy(objs.SelectMany(g => g.m_Components).ToArray());
+				foreach (GameObject g in objs) g.m_Destroyed = true;
 				go.transform.m_Parent?.m_Children.Remove(go.transform);
 				s_Objects.RemoveAll(g => g.m_Destroyed);
 			}
-			else if (obj is Component comp)
-			{
-				if (comp is Transform)
-				{
-					Debug.LogError("Can't destroy Transform component of '" + comp.name + "'.");
-					return;
-				}
-				Disable(comp);
-				if (comp.m_Awoken && comp is MonoBehaviour b) Send(b, "OnDestroy", null);
-				Kill(comp);
-				comp.m_GameObject.m_Components.Remove(comp);
-			}
-			else
-			{
-				obj.m_Destroyed = true;
-			}
+			else obj.m_Destroyed = true;
 		}
 
-		static void Subtree(GameObject go, List<GameObject> list)
+		static void Destroy(Component[] components)
 		{
-			list.Add(go);
-			foreach (Transform c in go.transform.m_Children) Subtree(c.gameObject, list);
-		}
-
-		static void Kill(Component c)
-		{
-			c.m_Destroyed = true;
-			if (c is MonoBehaviour b)
+			foreach (Component c in components) Disable(c);
+			foreach (Component c in components)
 			{
-				StopCoroutines(b, null);
+				if (c.m_Awoken && c is MonoBehaviour b) Send(b, "OnDestroy");
+			}
+			foreach (Component c in components)
+			{
+				c.m_Destroyed = true;
+				if (!(c is MonoBehaviour b)) continue;
+				StopCoroutines(b);
+				CancelInvoke(b, null);
 				s_Behaviours.Remove(b);
 			}
 		}
 
 		// ---------- lifecycle ----------
 
-		internal static void Wake(Component c)
+		static void WakeOrDefer(Component c)
 		{
-			if (c.m_Destroyed || !c.m_GameObject.activeInHierarchy) return;
+			if (s_BuildDepth > 0) s_PendingWake.Add(c);
+			else Wake(c);
+		}
+
+		// Awake once, then OnEnable, only on an active object (and OnEnable only when enabled).
+		static void Wake(Component c)
+		{
+			if (c.m_Destroyed || !c.gameObject.activeInHierarchy) return;
 			if (!c.m_Awoken)
 			{
 				c.m_Awoken = true;
-				if (c is MonoBehaviour b) Send(b, "Awake", null);
-				if (c.m_Destroyed || !c.m_GameObject.activeInHierarchy) return;
+				if (c is MonoBehaviour b) Send(b, "Awake");
+				if (c.m_Destroyed || !c.gameObject.activeInHierarchy) return;
 			}
-			if (c.m_Live || (c is Behaviour be && !be.m_Enabled)) return;
+			if (c.m_Live || c is Behaviour be && !be.enabled) return;
 			c.m_Live = true;
-			if (c is MonoBehaviour mb) Send(mb, "OnEnable", null);
+			if (c is MonoBehaviour mb) Send(mb, "OnEnable");
 		}
 
 		static void Disable(Component c)
 		{
 			if (!c.m_Live) return;
 			c.m_Live = false;
-			if (c is MonoBehaviour b) Send(b, "OnDisable", null);
+			if (c is MonoBehaviour b) Send(b, "OnDisable");
 		}
 
 		internal static void EnabledChanged(Behaviour b)
 		{
-			if (b.m_Destroyed || b.m_GameObject == null) return;
-			if (!b.m_Enabled) Disable(b);
+			if (b.m_Destroyed) return;
+			if (!b.enabled) Disable(b);
 			else if (b.m_Awoken || s_BuildDepth == 0) Wake(b);
 		}
 
+		// Becoming active wakes the subtree; becoming inactive disables it and stops its coroutines.
 		internal static void ActiveChanged(GameObject go, bool was)
 		{
-			bool now = go.activeInHierarchy;
-			if (was == now) return;
-			if (now)
-			{
-				foreach (GameObject g in ActiveSnapshot(go))
-				{
-					foreach (Component c in g.m_Components.ToArray())
-					{
-						if (s_BuildDepth > 0) s_PendingWake.Add(c);
-						else Wake(c);
-					}
-				}
-				return;
-			}
+			if (go.activeInHierarchy == was) return;
 			var list = new List<GameObject>();
-			SubtreeActiveSelf(go, list);
-			foreach (GameObject g in list)
+			Walk(go, list, !was);
+			foreach (Component c in list.SelectMany(g => g.m_Components).ToArray())
 			{
-				foreach (Component c in g.m_Components.ToArray())
+				if (!was)
 				{
-					Disable(c);
-					if (c is MonoBehaviour b) StopCoroutines(b, null);
+					WakeOrDefer(c);
+					continue;
 				}
+				Disable(c);
+				if (c is MonoBehaviour b) StopCoroutines(b);
 			}
-		}
-
-		static List<GameObject> ActiveSnapshot(GameObject go)
-		{
-			var list = new List<GameObject>();
-			Walk(go, list);
-			return list;
-		}
-
-		static void SubtreeActiveSelf(GameObject go, List<GameObject> list)
-		{
-			list.Add(go);
-			foreach (Transform c in go.transform.m_Children) if (c.gameObject.m_ActiveSelf) SubtreeActiveSelf(c.gameObject, list);
 		}
 
 		// ---------- messages ----------
 
-		internal static MethodInfo FindMethod(Type type, string name, bool withArg)
+		// The first class from the most derived that declares the method; one with the argument preferred.
+		static MethodInfo FindMethod(Type type, string name, bool withArg)
 		{
-			if (s_Methods.TryGetValue((type, name + withArg), out MethodInfo found)) return found;
-			for (Type t = type; t != null && t != typeof(MonoBehaviour); t = t.BaseType)
+			if (s_Methods.TryGetValue((type, name, withArg), out MethodInfo found)) return found;
+			for (Type t = type; found == null && t != typeof(MonoBehaviour); t = t.BaseType)
 			{
-				MethodInfo[] ms = t.GetMethods(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
-					.Where(m => m.Name == name && m.GetParameters().Length <= 1 && !m.IsGenericMethodDefinition).ToArray();
-				if (ms.Length == 0) continue;
-				found = ms.FirstOrDefault(m => m.GetParameters().Length == (withArg ? 1 : 0)) ?? ms[0];
-				break;
+				found = t.GetMethods(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+					.Where(m => m.Name == name && m.GetParameters().Length <= 1 && !m.IsGenericMethodDefinition)
+					.OrderBy(m => m.GetParameters().Length == (withArg ? 1 : 0) ? 0 : 1).FirstOrDefault();
 			}
-			s_Methods[(type, name + withArg)] = found;
-			return found;
+			return s_Methods[(type, name, withArg)] = found;
 		}
 
-		internal static bool Send(MonoBehaviour b, string name, object arg)
+		static bool Send(MonoBehaviour b, string name, object arg = null)
 		{
 			MethodInfo m = FindMethod(b.GetType(), name, arg != null);
 			if (m == null) return false;
-			object r = null;
-			Guard(() =>
-			{
-				ParameterInfo[] ps = m.GetParameters();
-				object a = ps.Length == 0 ? null : arg ?? (ps[0].ParameterType.IsValueType ? Activator.CreateInstance(ps[0].ParameterType) : null);
-				r = m.Invoke(b, ps.Length == 0 ? null : new[] { a });
-			});
-			if (r is IEnumerator e) StartCoroutine(b, e);
+			Guard(() => m.Invoke(b, m.GetParameters().Length == 0 ? null : new[] { arg }));
 			return true;
 		}
 
@@ -510,28 +361,31 @@ namespace UnityEngine
 		{
 			foreach (MonoBehaviour b in s_Behaviours.ToArray())
 			{
-				if (!b.m_Destroyed && b.m_Live && b.m_Started) Send(b, name, null);
+				if (b.m_Live && b.m_Started) Send(b, name);
 			}
 		}
 
 		internal static void SendMessage(GameObject go, string name, object arg)
 		{
-			foreach (Component c in go.m_Components.ToArray())
+			foreach (MonoBehaviour b in go.m_Components.OfType<MonoBehaviour>().ToArray())
 			{
-				if (c is MonoBehaviour b && !b.m_Destroyed) Send(b, name, arg);
+				if (!b.m_Destroyed) Send(b, name, arg);
 			}
 		}
 
-		internal static void Guard(Action a)
+		// A script's exception is logged and the frame goes on; false when it threw.
+		internal static bool Guard(Action a)
 		{
 			try
 			{
 				a();
+				return true;
 			}
 			catch (Exception e)
 			{
 				while (e is TargetInvocationException && e.InnerException != null) e = e.InnerException;
 				Debug.LogException(e);
+				return false;
 			}
 		}
 
@@ -539,95 +393,71 @@ namespace UnityEngine
 
 		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
 		{
-			if (routine == null) return null;
-			if (!owner.m_GameObject.activeInHierarchy)
+			if (!owner.gameObject.activeInHierarchy)
 			{
 				Debug.LogError("Coroutine couldn't be started because the game object '" + owner.name + "' is inactive!");
 				return null;
 			}
-			var c = new Coroutine { m_Owner = owner, m_Root = routine };
+			var c = new Coroutine { m_Owner = owner };
 			c.m_Stack.Push(routine);
 			s_Coroutines.Add(c);
 			Resume(c);
 			return c;
 		}
 
-		internal static void StopCoroutines(MonoBehaviour owner, IEnumerator routine)
+		internal static void StopCoroutines(MonoBehaviour owner)
 		{
-			foreach (Coroutine c in s_Coroutines)
-			{
-				if (c.m_Owner == (object)owner && (routine == null || c.m_Root == routine)) c.m_Done = true;
-			}
+			foreach (Coroutine c in s_Coroutines.Where(c => c.m_Owner == (object)owner)) c.m_Done = true;
 		}
 
+		internal static void CancelInvoke(MonoBehaviour b, string name) => s_Invokes.RemoveAll(i => i.target == (object)b && (name == null || i.name == name));
+
+		// Runs the coroutine up to its next wait; a yielded IEnumerator runs nested.
 		static void Resume(Coroutine c)
 		{
 			while (!c.m_Done)
 			{
-				if (c.m_Stack.Count == 0) { c.m_Done = true; return; }
 				IEnumerator e = c.m_Stack.Peek();
 				bool more = false;
-				Guard(() => more = e.MoveNext());
+				if (!Guard(() => more = e.MoveNext())) c.m_Done = true;
 				if (c.m_Done) return;
-				if (!more) { c.m_Stack.Pop(); continue; }
+				if (!more)
+				{
+					c.m_Stack.Pop();
+					c.m_Done = c.m_Stack.Count == 0;
+					continue;
+				}
 				object y = e.Current;
-				if (y is IEnumerator inner) { c.m_Stack.Push(inner); continue; }
-				if (y is Coroutine co && co.m_Done) continue;
-				c.m_Wait = y;
-				c.m_Frame = Time.frameCount;
-				c.m_Stamp = s_Phase;
-				if (y is WaitForSeconds w) c.m_Until = Time.s_Time + w.m_Seconds;
-				return;
+				if (y is IEnumerator inner) c.m_Stack.Push(inner);
+				else if (!(y is Coroutine co && co.m_Done))
+				{
+					c.m_Wait = y;
+					c.m_Frame = Time.s_Frame;
+					if (y is WaitForSeconds w) c.m_Until = Time.s_Time + w.m_Seconds;
+					return;
+				}
 			}
 		}
 
-		// phase 1: after FixedUpdate, 2: after Update, 3: end of frame.
-		static void RunCoroutines(int phase)
+		// After Update: null (next frame), WaitForSeconds (scaled) and Coroutine waits; at the end of the frame: WaitForEndOfFrame.
+		static void RunCoroutines(bool endOfFrame)
 		{
-			long stamp = ++s_Phase;
 			foreach (Coroutine c in s_Coroutines.ToArray())
 			{
-				if (c.m_Done || c.m_Stamp >= stamp) continue;
-				if (c.m_Owner.m_Destroyed || !c.m_Owner.m_GameObject.activeInHierarchy) { c.m_Done = true; continue; }
 				object w = c.m_Wait;
 				bool ready;
-				if (w is WaitForFixedUpdate) ready = phase == 1;
-				else if (w is WaitForEndOfFrame) ready = phase == 3;
-				else if (phase != 2) ready = false;
+				if (endOfFrame || w is WaitForEndOfFrame) ready = endOfFrame && w is WaitForEndOfFrame;
 				else if (w is Coroutine co) ready = co.m_Done;
-				else if (w is WaitForSeconds) ready = c.m_Frame < Time.frameCount && Time.s_Time >= c.m_Until - 1e-6;
-				else ready = c.m_Frame < Time.frameCount;
-				if (ready) Resume(c);
+				else ready = c.m_Frame < Time.s_Frame && (!(w is WaitForSeconds) || Time.s_Time >= c.m_Until - 1e-6);
+				if (ready && !c.m_Done) Resume(c);
 			}
 			s_Coroutines.RemoveAll(c => c.m_Done);
 		}
 
-		internal static void AddInvoke(MonoBehaviour b, string name, float time) => s_Invokes.Add(new InvokeEntry { target = b, name = name, at = Time.s_Time + time, frame = Time.frameCount });
-
-		internal static void CancelInvoke(MonoBehaviour b, string name) => s_Invokes.RemoveAll(i => i.target == (object)b && (name == null || i.name == name));
-		internal static bool IsInvoking(MonoBehaviour b, string name) => s_Invokes.Any(i => i.target == (object)b && i.name == name);
-
-		static void RunInvokes()
-		{
-			foreach (InvokeEntry i in s_Invokes.ToArray())
-			{
-				if (i.target.m_Destroyed) { s_Invokes.Remove(i); continue; }
-				if (i.frame >= Time.frameCount || Time.s_Time < i.at - 1e-6) continue;
-				s_Invokes.Remove(i);
-				if (!Send(i.target, i.name, null)) Debug.LogError("Trying to Invoke method: " + i.target.GetType().Name + "." + i.name + " couldn't be called.");
-			}
-		}
-
-		static void RunFades()
-		{
-			foreach (Graphic g in s_Fades.ToArray()) g.StepFade();
-		}
-
 		// ---------- scenes ----------
 
-		internal static void RequestScene(int index) => s_PendingScene = index;
-
-		static void DoLoadScene()
+		// At the end of the frame: all but the DontDestroyOnLoad roots go, the scene is built, then OnLevelWasLoaded.
+		static void LoadScene()
 		{
 			int index = s_PendingScene;
 			s_PendingScene = -1;
@@ -636,14 +466,10 @@ namespace UnityEngine
 				if (!go.m_DontDestroy) DestroyNow(go);
 			}
 			Time.s_Level = 0;
-			s_ActiveScene = new Scene(s_Scenes[index].name, index);
-			using (Building())
-			{
-				Guard(s_Scenes[index].build);
-			}
+			using (Building()) Guard(s_Scenes[index].build);
 			foreach (MonoBehaviour b in s_Behaviours.ToArray())
 			{
-				if (!b.m_Destroyed && b.m_Live) Send(b, "OnLevelWasLoaded", index);
+				if (b.m_Live) Send(b, "OnLevelWasLoaded", index);
 			}
 		}
 	}
@@ -653,119 +479,44 @@ namespace UnityEngine
 	public sealed class Coroutine : YieldInstruction
 	{
 		internal MonoBehaviour m_Owner;
-		internal IEnumerator m_Root;
 		internal readonly Stack<IEnumerator> m_Stack = new Stack<IEnumerator>();
 		internal object m_Wait;
 		internal int m_Frame;
-		internal long m_Stamp;
 		internal double m_Until;
 		internal bool m_Done;
 	}
 
 	public sealed class WaitForSeconds : YieldInstruction
 	{
-		internal float m_Seconds;
+		internal readonly float m_Seconds;
 		public WaitForSeconds(float seconds) { m_Seconds = seconds; }
 	}
 
 	public sealed class WaitForEndOfFrame : YieldInstruction { }
-	public sealed class WaitForFixedUpdate : YieldInstruction { }
 
-	// A yielded IEnumerator runs nested: these wait as long as keepWaiting is true.
-	public abstract class CustomYieldInstruction : IEnumerator
-	{
-		public abstract bool keepWaiting { get; }
-		public object Current => null;
-		public bool MoveNext() => keepWaiting;
-		public void Reset() { }
-	}
-
-	public class WaitForSecondsRealtime : CustomYieldInstruction
-	{
-		float m_Seconds;
-		double m_End = -1;
-		public WaitForSecondsRealtime(float time) { m_Seconds = time; }
-		public override bool keepWaiting
-		{
-			get
-			{
-				if (m_End < 0) m_End = Time.s_Unscaled + m_Seconds;
-				return Time.s_Unscaled < m_End - 1e-6;
-			}
-		}
-	}
-
-	public sealed class WaitUntil : CustomYieldInstruction
-	{
-		Func<bool> m_Predicate;
-		public WaitUntil(Func<bool> predicate) { m_Predicate = predicate; }
-		public override bool keepWaiting => !m_Predicate();
-	}
-
-	public sealed class WaitWhile : CustomYieldInstruction
-	{
-		Func<bool> m_Predicate;
-		public WaitWhile(Func<bool> predicate) { m_Predicate = predicate; }
-		public override bool keepWaiting => m_Predicate();
-	}
-
+	// Fixed frame of 1/60 s; the scaled clocks follow timeScale.
 	public static class Time
 	{
-		const double Frame = 1.0 / 60.0;
-		internal static double s_Time, s_Unscaled, s_Level;
-		static float s_Scale = 1;
+		internal const double Frame = 1.0 / 60.0;
+		internal static double s_Time, s_Level;
+		internal static int s_Frame;
 
-		public static float deltaTime => (float)Frame * s_Scale;
+		public static float deltaTime => (float)Frame * timeScale;
 		public static float unscaledDeltaTime => (float)Frame;
-		public static float fixedDeltaTime { get; set; } = (float)Frame;
-		public static float time => (float)s_Time;
-		public static float unscaledTime => (float)s_Unscaled;
 		public static float timeSinceLevelLoad => (float)s_Level;
-		public static float timeScale { get => s_Scale; set => s_Scale = Math.Max(0, value); }
-		public static int frameCount { get; private set; }
-
-		internal static void Advance()
-		{
-			frameCount++;
-			s_Unscaled += Frame;
-			s_Time += Frame * s_Scale;
-			s_Level += Frame * s_Scale;
-		}
-
-		internal static void Reset()
-		{
-			s_Time = s_Unscaled = s_Level = 0;
-			s_Scale = 1;
-			frameCount = 0;
-		}
+		public static float timeScale { get; set; } = 1;
 	}
 }
 
 namespace UnityEngine.SceneManagement
 {
-	public struct Scene
-	{
-		public string name { get; }
-		public int buildIndex { get; }
-		public Scene(string name, int buildIndex) { this.name = name; this.buildIndex = buildIndex; }
-		public bool IsValid() => name != null;
-	}
-
 	public static class SceneManager
 	{
-		public static Scene GetActiveScene() => EngineHost.s_ActiveScene;
-
 		public static void LoadScene(string sceneName)
 		{
 			int i = EngineHost.s_Scenes.FindIndex(s => s.name == sceneName);
 			if (i < 0) Debug.LogError("Scene '" + sceneName + "' couldn't be loaded because it has not been added to the build settings.");
-			else EngineHost.RequestScene(i);
-		}
-
-		public static void LoadScene(int sceneBuildIndex)
-		{
-			if (sceneBuildIndex < 0 || sceneBuildIndex >= EngineHost.s_Scenes.Count) Debug.LogError("Scene with build index " + sceneBuildIndex + " couldn't be loaded.");
-			else EngineHost.RequestScene(sceneBuildIndex);
+			else EngineHost.s_PendingScene = i;
 		}
 	}
 }

@@ -6,59 +6,53 @@ using System.Linq;
 using System.Reflection;
 using System.Text.Json;
 using System.Text.Json.Serialization.Metadata;
-using UnityEngine.SocialPlatforms;
 
 namespace UnityEngine
 {
+	// Every line goes to EngineHost.Log (errors also to EngineHost.Errors), and to the console when EngineHost.Echo is set.
 	public static class Debug
 	{
+		public static void Log(object message) => Write(message == null ? "Null" : message.ToString(), false);
+		public static void LogError(object message) => Write("Error: " + message, true);
+
+		public static void LogException(Exception e)
+		{
+			MethodBase at = e.TargetSite;
+			Write("Exception: " + e.GetType().Name + ": " + e.Message + (at == null ? "" : " (at " + at.DeclaringType?.Name + "." + at.Name + ")"), true);
+		}
+
 		static void Write(string line, bool error)
 		{
 			EngineHost.Log.Add(line);
 			if (error) EngineHost.Errors.Add(line);
 			if (EngineHost.Echo) Console.Out.WriteLine(line);
 		}
-
-		static string Text(object message) => message == null ? "Null" : message.ToString();
-		public static void Log(object message) => Write(Text(message), false);
-		public static void Log(object message, Object context) => Log(message);
-		public static void LogWarning(object message) => Write("Warning: " + Text(message), false);
-		public static void LogWarning(object message, Object context) => LogWarning(message);
-		public static void LogError(object message) => Write("Error: " + Text(message), true);
-		public static void LogError(object message, Object context) => LogError(message);
-		public static void LogException(Exception e)
-		{
-			MethodBase at = e.TargetSite;
-			string where = at == null ? "" : " (at " + at.DeclaringType?.Name + "." + at.Name + ")";
-			Write("Exception: " + e.GetType().Name + ": " + e.Message + where, true);
-		}
-		public static void LogException(Exception e, Object context) => LogException(e);
 	}
 
 	public static class Application
 	{
 		public static int targetFrameRate { get; set; } = -1;
-		public static bool isPlaying => true;
 		public static string persistentDataPath { get; set; } = Path.Combine(Path.GetTempPath(), "WaveShooter");
+
+		// No browser here: the address is logged and kept.
 		public static void OpenURL(string url)
 		{
 			EngineHost.LastOpenedUrl = url;
 			Debug.Log("OpenURL: " + url);
 		}
-		public static void Quit() => Debug.Log("Application.Quit");
 	}
 
 	public static class SleepTimeout
 	{
 		public const int NeverSleep = -1;
-		public const int SystemSetting = -2;
 	}
 
 	public static class Screen
 	{
 		public static int width { get; internal set; } = 1920;
 		public static int height { get; internal set; } = 1080;
-		public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
+		public static int sleepTimeout { get; set; } = -2;
+
 		public static void SetResolution(int width, int height, bool fullscreen, int preferredRefreshRate = 0)
 		{
 			Screen.width = width;
@@ -66,98 +60,62 @@ namespace UnityEngine
 		}
 	}
 
-	// No device here: the activity indicator and vibration do nothing.
+	// No device here: the activity indicator does nothing.
 	public static class Handheld
 	{
 		public static void StartActivityIndicator() { }
 		public static void StopActivityIndicator() { }
-		public static void Vibrate() { }
 	}
 
-	public class AsyncOperation : YieldInstruction
-	{
-		public bool isDone => true;
-	}
+	public class AsyncOperation : YieldInstruction { }
 
+	// What the player registered under that path, null otherwise.
 	public static class Resources
 	{
 		public static Object Load(string path) => EngineHost.s_Resources.TryGetValue(path, out Object o) && o ? o : null;
 		public static T Load<T>(string path) where T : Object => Load(path) as T;
-		public static AsyncOperation UnloadUnusedAssets() => new AsyncOperation();
+		public static AsyncOperation UnloadUnusedAssets() => null;
 	}
 
 	public class Camera : Behaviour
 	{
-		public float fieldOfView { get; set; } = 60;
-		public static Camera main => EngineHost.FindObjects(typeof(Camera)).Cast<Camera>().FirstOrDefault(c => c.enabled && c.CompareTag("MainCamera"));
+		public static Camera main => EngineHost.FindObjects<Camera>().FirstOrDefault(c => c.enabled && c.gameObject.tag == "MainCamera");
 	}
 
-	public enum LightType { Spot, Directional, Point, Area }
+	public enum LightType { Spot, Directional, Point }
 
 	public class Light : Behaviour
 	{
 		public LightType type { get; set; } = LightType.Point;
-		public float intensity { get; set; } = 1;
-		public Color color { get; set; } = Color.white;
 	}
 
 	public class Renderer : Component
 	{
-		public Material sharedMaterial { get; set; }
-		public Material material { get => sharedMaterial; set => sharedMaterial = value; }
-		public bool enabled { get; set; } = true;
+		public Material material { get; set; }
 	}
 
-	public class Material : Object
-	{
-		public Material() { }
-		public Material(Material source)
-		{
-			name = source.name;
-			color = source.color;
-			mainTexture = source.mainTexture;
-		}
-		public Color color { get; set; } = Color.white;
-		public Texture mainTexture { get; set; }
-	}
+	public class Material : Object { }
 
-	public class Texture : Object
-	{
-		public int width { get; protected set; }
-		public int height { get; protected set; }
-	}
+	public class Texture : Object { }
 
 	public class Texture2D : Texture
 	{
-		public Texture2D(int width, int height) { this.width = width; this.height = height; }
+		public Texture2D(int width, int height) { }
 	}
 
 	public sealed class Sprite : Object
 	{
-		Sprite() { }
 		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => new Sprite();
 	}
 
-	public enum HumanBodyBones
-	{
-		Hips, LeftUpperLeg, RightUpperLeg, LeftLowerLeg, RightLowerLeg, LeftFoot, RightFoot, Spine, Chest, Neck, Head,
-		LeftShoulder, RightShoulder, LeftUpperArm, RightUpperArm, LeftLowerArm, RightLowerArm, LeftHand, RightHand,
-		LeftToes, RightToes, LeftEye, RightEye, Jaw
-	}
+	public enum HumanBodyBones { Hips, Spine, Chest, Head, LeftHand, RightHand }
 
+	// No animation here; a bone is the descendant named after the HumanBodyBones member.
 	public class Animator : Behaviour
 	{
-		readonly Dictionary<string, object> m_Params = new Dictionary<string, object>();
-
-		T Get<T>(string name) => m_Params.TryGetValue(name, out object v) && v is T t ? t : default(T);
-		public void SetBool(string name, bool value) => m_Params[name] = value;
-		public bool GetBool(string name) => Get<bool>(name);
-		public void SetFloat(string name, float value) => m_Params[name] = value;
-		public float GetFloat(string name) => Get<float>(name);
-		public void SetInteger(string name, int value) => m_Params[name] = value;
-		public int GetInteger(string name) => Get<int>(name);
-		public void SetTrigger(string name) => m_Params[name] = true;
-		public void Play(string stateName) { }
+		readonly Dictionary<string, bool> m_Bools = new Dictionary<string, bool>();
+		public void SetBool(string name, bool value) => m_Bools[name] = value;
+		public bool GetBool(string name) => m_Bools.TryGetValue(name, out bool value) && value;
 
 		public Transform GetBoneTransform(HumanBodyBones bone) => Find(transform, bone.ToString());
 
@@ -165,126 +123,75 @@ namespace UnityEngine
 		{
 			foreach (Transform c in t.m_Children)
 			{
-				if (c.name == name) return c;
-				Transform r = Find(c, name);
-				if (r != null) return r;
+				Transform found = c.name == name ? c : Find(c, name);
+				if (found != null) return found;
 			}
 			return null;
 		}
 	}
 
-	// No sound device: the source only keeps its state.
+	// No sound device: the source only keeps its settings.
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip { get; set; }
 		public bool loop { get; set; }
 		public float volume { get; set; } = 1;
 		public bool mute { get; set; }
-		public float pitch { get; set; } = 1;
-		public bool playOnAwake { get; set; } = true;
 		public bool isPlaying { get; private set; }
-		public void Play() => isPlaying = clip != null;
+		public void Play() => isPlaying = true;
 		public void Stop() => isPlaying = false;
-		public void Pause() => isPlaying = false;
-		public void PlayOneShot(AudioClip clip, float volumeScale = 1) { }
 	}
 
 	public sealed class AudioClip : Object
 	{
-		AudioClip() { }
 		public float length { get; private set; }
+
 		public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
 			=> new AudioClip { name = name, length = frequency > 0 ? (float)lengthSamples / frequency : 0 };
 	}
 
-	// No sign-in service: nobody is authenticated; reported achievements are recorded and logged.
+	// No sign-in service: reported achievements are logged.
 	public static class Social
 	{
-		public static readonly List<string> Reported = new List<string>();
-		public static ILocalUser localUser { get; } = new LocalUser();
-
 		public static void ReportProgress(string achievementID, double progress, Action<bool> callback)
 		{
-			Reported.Add(achievementID);
 			Debug.Log("Achievement reported: " + achievementID);
 			callback?.Invoke(true);
 		}
 
 		public static void ShowAchievementsUI() => Debug.Log("Achievements UI shown");
-		public static void ShowLeaderboardUI() => Debug.Log("Leaderboard UI shown");
-
-		class LocalUser : ILocalUser
-		{
-			public bool authenticated => false;
-			public string userName => "";
-			public string id => "";
-			public void Authenticate(Action<bool> callback) => callback?.Invoke(false);
-		}
 	}
 
+	// System.Text.Json with the fields only, like the engine's serializer.
 	public static class JsonUtility
 	{
-		static readonly JsonSerializerOptions s_Plain = Options(false), s_Pretty = Options(true);
-
-		// Fields only, like the engine's serializer.
-		static JsonSerializerOptions Options(bool pretty)
+		static readonly JsonSerializerOptions s_Options = new JsonSerializerOptions
 		{
-			var resolver = new DefaultJsonTypeInfoResolver();
-			resolver.Modifiers.Add(info =>
-			{
-				if (info.Kind != JsonTypeInfoKind.Object) return;
-				for (int i = info.Properties.Count - 1; i >= 0; i--)
-				{
-					var f = info.Properties[i].AttributeProvider as FieldInfo;
-					if (f == null || f.IsDefined(typeof(NonSerializedAttribute))) info.Properties.RemoveAt(i);
-				}
-			});
-			return new JsonSerializerOptions { IncludeFields = true, WriteIndented = pretty, TypeInfoResolver = resolver };
-		}
+			IncludeFields = true,
+			TypeInfoResolver = new DefaultJsonTypeInfoResolver { Modifiers = { FieldsOnly } }
+		};
 
-		public static string ToJson(object obj, bool prettyPrint = false) => obj == null ? "" : JsonSerializer.Serialize(obj, obj.GetType(), prettyPrint ? s_Pretty : s_Plain);
-		public static T FromJson<T>(string json) => (T)FromJson(json, typeof(T));
-		public static object FromJson(string json, Type type) => string.IsNullOrEmpty(json) ? null : JsonSerializer.Deserialize(json, type, s_Plain);
-
-		public static void FromJsonOverwrite(string json, object target)
+		static void FieldsOnly(JsonTypeInfo info)
 		{
-			object fresh = FromJson(json, target.GetType());
-			using (JsonDocument doc = JsonDocument.Parse(json))
+			if (info.Kind != JsonTypeInfoKind.Object) return;
+			for (int i = info.Properties.Count - 1; i >= 0; i--)
 			{
-				foreach (JsonProperty p in doc.RootElement.EnumerateObject())
-				{
-					FieldInfo f = target.GetType().GetField(p.Name, BindingFlags.Instance | BindingFlags.Public);
-					if (f != null) f.SetValue(target, f.GetValue(fresh));
-				}
+				if (!(info.Properties[i].AttributeProvider is FieldInfo f) || f.IsDefined(typeof(NonSerializedAttribute))) info.Properties.RemoveAt(i);
 			}
 		}
+
+		public static string ToJson(object obj) => obj == null ? "" : JsonSerializer.Serialize(obj, obj.GetType(), s_Options);
+		public static T FromJson<T>(string json) => string.IsNullOrEmpty(json) ? default(T) : JsonSerializer.Deserialize<T>(json, s_Options);
 	}
 
 	[AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
 	[AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
-	[AttributeUsage(AttributeTargets.Field)] public sealed class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
-	[AttributeUsage(AttributeTargets.Field)] public sealed class TooltipAttribute : Attribute { public TooltipAttribute(string tooltip) { } }
-	[AttributeUsage(AttributeTargets.Field)] public sealed class SpaceAttribute : Attribute { public SpaceAttribute(float height = 8) { } }
-	[AttributeUsage(AttributeTargets.Field)] public sealed class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
-	[AttributeUsage(AttributeTargets.Class)] public sealed class DisallowMultipleComponent : Attribute { }
-	[AttributeUsage(AttributeTargets.Class)] public sealed class ExecuteInEditMode : Attribute { }
 
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
 	public sealed class RequireComponent : Attribute
 	{
-		internal Type m_Type0, m_Type1, m_Type2;
-		public RequireComponent(Type t0, Type t1 = null, Type t2 = null) { m_Type0 = t0; m_Type1 = t1; m_Type2 = t2; }
-	}
-}
-
-namespace UnityEngine.SocialPlatforms
-{
-	public interface ILocalUser
-	{
-		bool authenticated { get; }
-		string userName { get; }
-		string id { get; }
-		void Authenticate(Action<bool> callback);
+		internal readonly Type m_Type;
+		public RequireComponent(Type type) { m_Type = type; }
 	}
 }
 

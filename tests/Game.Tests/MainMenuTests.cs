@@ -1,0 +1,301 @@
+using System.IO;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+public class MainMenuTests : GameTest
+{
+    // The same save folder, a new run of the game
+    static void NextStart(float wait = 1)
+    {
+        EngineHost.Reset();
+        Scenes.Register();
+        SceneManager.LoadScene("1_MainMenu");
+        Wait(wait);
+    }
+
+    static GameSaves OnDisk
+    {
+        get { return new SaveController().LoadData<GameSaves>(SaveController.gamePropertiesFilename, SaveController.gameSavePath); }
+    }
+
+    static void At(string name, float x, float y)
+    {
+        Vector3 p = Find(name).transform.position;
+        Assert.Equal(x, p.x, 0.01f);
+        Assert.Equal(y, p.y, 0.01f);
+    }
+
+    static bool Interactable(string name)
+    {
+        return Find(name).GetComponent<Button>().interactable;
+    }
+
+    static bool Open(string name)
+    {
+        return Find(name).GetComponent<CanvasGroup>().interactable;
+    }
+
+    [Fact]
+    public void M1_StartPlaysMusicLoadsSaveAndEnablesTitleScreen()
+    {
+        NextStart(0.05f);
+        Assert.False(Open("TitleScreen"));
+        Wait(0.1f);
+        Assert.True(Open("TitleScreen"));
+        AudioSource music = Find("SoundHolder").GetComponent<AudioSource>();
+        Assert.Equal(Scenes.Music, music.clip.name);
+        Assert.True(music.isPlaying && music.loop && !music.mute && music.volume == 1);
+        Assert.Equal(1000, Saves.money[2]);
+        Assert.Contains(EngineHost.Log, line => line.StartsWith("MobileAds initialized"));
+        Assert.NotNull(Find("LoginButton"));
+        Assert.Null(Find("LogoutButton"));
+        Assert.False(Interactable("LeaderboardButton"));
+        Assert.False(Interactable("AchievementsButton"));
+    }
+
+    [Fact]
+    public void M2_MenuButtonTogglesMenuPanelAndEquipmentButton()
+    {
+        Click("MenuButton");
+        Wait(0.3f);
+        At("MenuPanel", 0, 200);
+        At("UpgradeButton", 0, -150);
+        Click("MenuButton");
+        Wait(0.3f);
+        At("MenuPanel", -825, 200);
+        At("UpgradeButton", 0, 100);
+
+        Saves.tutorialMenu = true;
+        Click("MenuButton");
+        Wait(0.3f);
+        At("MenuPanel", -825, 200);
+        At("UpgradeButton", 0, 100);
+    }
+
+    [Fact]
+    public void M3_SettingsButtonSlidesPanelInThenOutAndCameraToMenuPoint()
+    {
+        Click("SettingsButton");
+        Wait(0.3f);
+        At("SettingsPanel", 0, 300);
+        Assert.Equal(1, Find("SettingsPanel").GetComponent<CanvasGroup>().alpha);
+        Click("SettingsButton");
+        Wait(0.6f);
+        At("SettingsPanel", -825, 300);
+        At("PlayerCam", 0, 1);
+    }
+
+    static void SecondPanel(float x, bool social)
+    {
+        At("BottomSecondMenuPanel", x, 100);
+        Assert.Equal(social, Find("SocialHolder") != null);
+        Assert.Equal(!social, Find("GooglePlayHolder") != null);
+    }
+
+    [Fact]
+    public void M4_SocialAndGooglePlayOpenCloseAndSwapSecondPanel()
+    {
+        Click("SocialButton");
+        Wait(0.3f);
+        SecondPanel(0, true);
+        Assert.Equal(1, Find("BottomSecondMenuPanel").GetComponent<CanvasGroup>().alpha);
+        Click("SocialButton");
+        Wait(0.3f);
+        SecondPanel(-825, true);
+        Click("GooglePlayButton");
+        Wait(0.3f);
+        SecondPanel(0, false);
+        Click("SocialButton");
+        Wait(0.6f);
+        SecondPanel(0, true);
+        Click("SocialButton");
+        Wait(0.3f);
+        SecondPanel(-825, true);
+    }
+
+    [Fact]
+    public void M5_RateAndLikeOpenTheStore()
+    {
+        Click("SocialButton");
+        Wait(0.3f);
+        Click("RateButton");
+        Assert.StartsWith("https://play.google.com/store/apps/details", EngineHost.LastOpenedUrl);
+        EngineHost.LastOpenedUrl = null;
+        Click("LikeButton");
+        Assert.StartsWith("https://play.google.com/store/apps/details", EngineHost.LastOpenedUrl);
+    }
+
+    [Fact]
+    public void M6_UpgradeButtonSwapsToUpgradePanelsAndBackReturns()
+    {
+        Click("UpgradeButton");
+        Wait(0.3f);
+        At("BottomMenuPanel", 0, -125);
+        At("UpgradeBottomPanel", 0, 0);
+        At("WeaponsUpgradePanel", 0, 0);
+        At("BackButton", 0, 500);
+        Assert.Null(Find("MenuButton"));
+        Click("BackButton");
+        Wait(0.3f);
+        At("BottomMenuPanel", 0, 0);
+        At("UpgradeBottomPanel", 0, -125);
+        At("WeaponsUpgradePanel", 825, 0);
+        At("BackButton", -300, 500);
+        Assert.NotNull(Find("MenuButton"));
+    }
+
+    [Fact]
+    public void M7_PrimaryUpgradePaysRaisesLevelAndSaves()
+    {
+        Click("UpgradeButton");
+        Click("PrimaryUpgrade");
+        Assert.Equal("900", TextOf("MoneyText"));
+        Assert.Equal("LEVEL 2", TextOf("PrimaryLevel"));
+        Assert.Equal("200", TextOf("PrimaryPrice"));
+        Assert.Equal(1, OnDisk.currentGunWeapon.level);
+        Assert.Equal(900, OnDisk.money[2]);
+        Assert.DoesNotContain("Achievement reported: achievement_upgrader", EngineHost.Log);
+
+        Saves.money[2] = 100;
+        Click("PrimaryUpgrade");
+        Assert.Equal(100, Saves.money[2]);
+        Assert.Equal("LEVEL 2", TextOf("PrimaryLevel"));
+        Assert.Equal(1, Saves.currentGunWeapon.level);
+
+        Saves.money[2] = 5000;
+        for (int i = 0; i < 3; i++)
+            Click("PrimaryUpgrade");
+        Assert.Equal(3600, Saves.money[2]);
+        Assert.Equal("LEVEL MAX", TextOf("PrimaryLevel"));
+        Assert.Equal("MAX", TextOf("PrimaryPrice"));
+        Assert.False(Interactable("PrimaryUpgrade"));
+        Assert.Contains("Achievement reported: achievement_upgrader", EngineHost.Log);
+        Assert.Equal(4, OnDisk.currentGunWeapon.level);
+    }
+
+    [Fact]
+    public void M8_SpecialUpgradePaysItsOwnLevelUpToMax()
+    {
+        Click("UpgradeButton");
+        Click("SpecialUpgrade");
+        Click("SpecialUpgrade");
+        Assert.Equal("700", TextOf("MoneyText"));
+        Assert.Equal("LEVEL 3", TextOf("SpecialLevel"));
+        Assert.Equal("400", TextOf("SpecialPrice"));
+        Assert.Equal(2, OnDisk.playerProperties[2].specialWeaponLevel.level);
+
+        Saves.money[2] = 5000;
+        Click("SpecialUpgrade");
+        Click("SpecialUpgrade");
+        Assert.Equal(3800, Saves.money[2]);
+        Assert.Equal("LEVEL MAX", TextOf("SpecialLevel"));
+        Assert.Equal("MAX", TextOf("SpecialPrice"));
+        Assert.False(Interactable("SpecialUpgrade"));
+        Assert.Contains("Achievement reported: achievement_upgrader", EngineHost.Log);
+    }
+
+    [Fact]
+    public void M9_SkinsShowPriceBuyAndEquip()
+    {
+        Renderer character = Find("Character").GetComponent<Renderer>();
+        Click("UpgradeButton");
+        Click("Skin1");
+        Assert.Equal("300", TextOf("SkinPrice"));
+        Assert.NotNull(Find("BuySkinButton"));
+
+        Saves.money[2] = 100;
+        Click("BuySkinButton");
+        Assert.Equal(100, Saves.money[2]);
+        Assert.Equal(0, Saves.playerProperties[2].skinOwned[1]);
+        Assert.Equal("Skin0", character.material.name);
+
+        Saves.money[2] = 1000;
+        Click("BuySkinButton");
+        Assert.Equal("700", TextOf("MoneyText"));
+        Assert.Null(Find("BuySkinButton"));
+        Assert.Equal("Skin1", character.material.name);
+        Assert.Equal(1, OnDisk.playerProperties[2].skinOwned[1]);
+        Assert.Equal(1, OnDisk.playerProperties[2].currentSkin.level);
+        Assert.Contains("Achievement reported: achievement_beautifull", EngineHost.Log);
+
+        Click("Skin0");
+        Assert.Equal("Skin0", character.material.name);
+        Assert.Equal(0, OnDisk.playerProperties[2].currentSkin.level);
+        Assert.Null(Find("BuySkinButton"));
+    }
+
+    [Fact]
+    public void M10_SettingsPanelSoundControlsAndReplayTutorial()
+    {
+        AudioSource music = Find("SoundHolder").GetComponent<AudioSource>();
+        SoundController sound = Get<SoundController>();
+        Click("SettingsButton");
+        Wait(0.3f);
+        Click("SoundOffButton");
+        Assert.True(music.mute);
+        Assert.False(Field<bool>(sound, "fxOn"));
+        Click("OnlyFXButton");
+        Assert.True(music.mute);
+        Assert.True(Field<bool>(sound, "fxOn"));
+        Click("SoundAllOnButton");
+        Assert.False(music.mute);
+        Assert.True(Field<bool>(sound, "fxOn"));
+        Click("GameControlButton");
+        Assert.NotNull(Find("GameControlPanel"));
+
+        Saves.tutorialSeen = true;
+        GameController.current.GetGameStatus().SaveGameStatus();
+        Click("ReplayTutorialButton");
+        Click("YesTutorialButton");
+        Assert.False(OnDisk.tutorialSeen);
+        Wait(2);
+        Assert.True(music.volume == 0 && !music.isPlaying);
+        Assert.Null(Find("TitleScreen"));
+        Assert.NotNull(Find("TutorialPanel"));
+    }
+
+    [Fact]
+    public void M11_PlayShowsLoadingPanelLoadsStage1AndEnablesHud()
+    {
+        Click("PlayButton");
+        LoadingInterface loading = Get<LoadingInterface>();
+        Assert.Contains(loading.tipsText.text, loading.tipsOnLoading);
+        Wait(0.45f);
+        At("LoadingInterface(Clone)", 960, 540);
+        Assert.Null(Find("TitleScreen"));
+        Assert.NotNull(Find("HUD"));
+        Wait(1);
+        Assert.Null(Get<LoadingInterface>());
+        Assert.True(Open("HUD"));
+    }
+
+    [Fact]
+    public void S3_SavesReadBackAtNextStartAndDeleteDataWipesThem()
+    {
+        Click("UpgradeButton");
+        Click("PrimaryUpgrade");
+        NextStart();
+        Assert.Equal("LEVEL 2", TextOf("PrimaryLevel"));
+        Assert.Equal("900", TextOf("MoneyText"));
+
+        EngineHost.Reset();
+        Scenes.Register();
+        using (EngineHost.Building())
+        {
+            GameObject controller = new GameObject("GameController");
+            controller.AddComponent<GameController>().deleteData = true;
+            controller.AddComponent<GameConfig>();
+            new GameObject("SoundHolder").transform.SetParent(controller.transform);
+            new GameObject("LoadingCanvas").AddComponent<Canvas>().transform.SetParent(controller.transform);
+            new GameObject("Canvas").AddComponent<Canvas>();
+        }
+        Wait(0.2f);
+        Assert.Equal(1000, Saves.money[2]);
+        Assert.Equal(0, Saves.currentGunWeapon.level);
+        Assert.False(File.Exists(Path.Combine(Application.persistentDataPath, SaveController.gameSavePath, SaveController.gamePropertiesFilename)));
+        Assert.Equal(1000, OnDisk.money[2]);
+        Assert.Equal(0, OnDisk.currentGunWeapon.level);
+    }
+}
