@@ -17,17 +17,14 @@ public class WavesController : MonoBehaviour
     public int currentWave;
     public float prepareTime = 3f;
 
-    bool generatingWaves;
-
     void Start()
     {
-        generatingWaves = true;
         StartCoroutine(GenerateWaves());
     }
 
     IEnumerator GenerateWaves()
     {
-        while (generatingWaves)
+        while (true)
         {
             currentWave++;
             TriggerInfoTextWaveEvent("PREPARE", false);
@@ -50,7 +47,6 @@ public class WavesController : MonoBehaviour
 
     public void StopGeneratingWaves()
     {
-        generatingWaves = false;
         StopAllCoroutines();
     }
 }

@@ -147,7 +147,7 @@ public class InGameTests : GameTest
         Assert.NotNull(Find("TutorialStep2"));
         Click("NextButton");
         Assert.Null(Find("TutorialPanel"));
-        Assert.True(new SaveController().LoadData<GameSaves>(SaveController.gamePropertiesFilename, SaveController.gameSavePath).tutorialSeen);
+        Assert.True(OnDisk.tutorialSeen);
     }
 
     [Fact]

@@ -1,25 +1,10 @@
 using System.IO;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
 public class MainMenuTests : GameTest
 {
-    // The same save folder, a new run of the game
-    static void NextStart(float wait = 1)
-    {
-        EngineHost.Reset();
-        Scenes.Register();
-        SceneManager.LoadScene("1_MainMenu");
-        Wait(wait);
-    }
-
-    static GameSaves OnDisk
-    {
-        get { return new SaveController().LoadData<GameSaves>(SaveController.gamePropertiesFilename, SaveController.gameSavePath); }
-    }
-
     static void At(string name, float x, float y)
     {
         Vector3 p = Find(name).transform.position;
@@ -40,7 +25,7 @@ public class MainMenuTests : GameTest
     [Fact]
     public void M1_StartPlaysMusicLoadsSaveAndEnablesTitleScreen()
     {
-        NextStart(0.05f);
+        StartGame(0.05f);
         Assert.False(Open("TitleScreen"));
         Wait(0.1f);
         Assert.True(Open("TitleScreen"));
@@ -276,7 +261,7 @@ public class MainMenuTests : GameTest
     {
         Click("UpgradeButton");
         Click("PrimaryUpgrade");
-        NextStart();
+        StartGame();
         Assert.Equal("LEVEL 2", TextOf("PrimaryLevel"));
         Assert.Equal("900", TextOf("MoneyText"));
 
