@@ -131,6 +131,19 @@ public class MainMenuTests : GameTest
         Assert.NotNull(Find("MenuButton"));
     }
 
+    // Buys the panel's remaining levels: MAX shown, the button disabled, the upgrader achievement reported
+    static void UpgradeToMax(string panel, int purchases, int moneyLeft)
+    {
+        Saves.money[2] = 5000;
+        for (int i = 0; i < purchases; i++)
+            Click(panel + "Upgrade");
+        Assert.Equal(moneyLeft, Saves.money[2]);
+        Assert.Equal("LEVEL MAX", TextOf(panel + "Level"));
+        Assert.Equal("MAX", TextOf(panel + "Price"));
+        Assert.False(Interactable(panel + "Upgrade"));
+        Assert.Contains("Achievement reported: achievement_upgrader", EngineHost.Log);
+    }
+
     [Fact]
     public void M7_PrimaryUpgradePaysRaisesLevelAndSaves()
     {
@@ -149,14 +162,7 @@ public class MainMenuTests : GameTest
         Assert.Equal("LEVEL 2", TextOf("PrimaryLevel"));
         Assert.Equal(1, Saves.currentGunWeapon.level);
 
-        Saves.money[2] = 5000;
-        for (int i = 0; i < 3; i++)
-            Click("PrimaryUpgrade");
-        Assert.Equal(3600, Saves.money[2]);
-        Assert.Equal("LEVEL MAX", TextOf("PrimaryLevel"));
-        Assert.Equal("MAX", TextOf("PrimaryPrice"));
-        Assert.False(Interactable("PrimaryUpgrade"));
-        Assert.Contains("Achievement reported: achievement_upgrader", EngineHost.Log);
+        UpgradeToMax("Primary", 3, 3600);
         Assert.Equal(4, OnDisk.currentGunWeapon.level);
     }
 
@@ -171,14 +177,7 @@ public class MainMenuTests : GameTest
         Assert.Equal("400", TextOf("SpecialPrice"));
         Assert.Equal(2, OnDisk.playerProperties[2].specialWeaponLevel.level);
 
-        Saves.money[2] = 5000;
-        Click("SpecialUpgrade");
-        Click("SpecialUpgrade");
-        Assert.Equal(3800, Saves.money[2]);
-        Assert.Equal("LEVEL MAX", TextOf("SpecialLevel"));
-        Assert.Equal("MAX", TextOf("SpecialPrice"));
-        Assert.False(Interactable("SpecialUpgrade"));
-        Assert.Contains("Achievement reported: achievement_upgrader", EngineHost.Log);
+        UpgradeToMax("Special", 2, 3800);
     }
 
     [Fact]
