@@ -202,6 +202,7 @@ public class InGameController : GenericInterfaceController {
 		onWaveChanged += HandleonWaveChanged;
 		PlayerControllerNew.onPlayerDeath += HandleonPlayerDeath;
 		onShowPopupBetweenWaves += HandleonShowPopupBetweenWaves;
+		GameController.current.GetAssetsController ().onPopupWasClosed += ResumeGameEvent;
 
 		// Calls both handlers once so the wave and life bars start correct before any event
 		// arrives. Passing maxLife fills the life bar.
@@ -520,6 +521,7 @@ public class InGameController : GenericInterfaceController {
 		onShowPanelGetBackToFight -= HandleonShowPanelGetBackToFight;
 		PlayerControllerNew.onPlayerDeath -= HandleonPlayerDeath;
 		onShowPopupBetweenWaves -= HandleonShowPopupBetweenWaves;
+		GameController.current.GetAssetsController ().onPopupWasClosed -= ResumeGameEvent;
 	}
 
 	public void DeactivateButtonTemp ( Button button) {

@@ -192,6 +192,7 @@ public class InGameTests : GameTest
         Wait(0.3f);
         Assert.True(popup == null);
         Assert.True(Interactable("HUD"));
+        Assert.Equal(1, Alpha("HUD"));
         OpenExitPopup();
         Click("YesButton");
         Wait(2);
@@ -214,6 +215,7 @@ public class InGameTests : GameTest
         Wait(0.3f);
         Assert.True(popup == null);
         Assert.True(Interactable("HUD"));
+        Assert.Equal(1, Alpha("HUD"));
     }
 
     [Fact]
