@@ -102,6 +102,7 @@ public static class Scenes
 
         GameObject bottom = Obj("BottomMenuPanel", screen);
         GameObject menu = Obj("MenuPanel", screen, -825, 200);
+        menu.AddComponent<CanvasGroup>();
         GameObject second = Obj("BottomSecondMenuPanel", screen, -825, 100);
         second.AddComponent<CanvasGroup>();
         GameObject googlePlay = Obj("GooglePlayHolder", second);

@@ -291,8 +291,10 @@ public partial class AssetsController : MonoBehaviour
         {
             loadInterface = false;
             // The interface path is reused to instantiate the screen in the new scene. With
-            // continueTransition set, it also starts the reveal animation.
+            // continueTransition set, it also starts the reveal animation; only the level
+            // completion handler then raises the loaded event, so it is raised once.
             BeginLoadingInterfaceProcess();
+            loadingAnimation.onNegativeTransitionDone -= LoadingInterfaceComplete;
             loadingAnimation.onNegativeTransitionDone += LoadingLevelComplete;
         }
         else

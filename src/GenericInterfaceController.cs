@@ -30,7 +30,7 @@ public abstract class GenericInterfaceController : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Runs on every enable, and each run adds its event handlers again.
+	/// Runs on every enable, and each run adds its event handlers again; OnDisable removes them.
 	/// </summary>
 	void OnEnable () 
 	{
@@ -46,8 +46,6 @@ public abstract class GenericInterfaceController : MonoBehaviour
         Debug.Log("INITIALIZE MORTII MASII " + gameObject.name);
         buttonsController = GameController.current.GetButtonsController();
         assetsController = GameController.current.GetAssetsController();
-
-        buttonsController.onButtonDown += PerformClickActions;
 
         while (buttonsController == null)
         {
@@ -69,6 +67,7 @@ public abstract class GenericInterfaceController : MonoBehaviour
             }
         }
 
+        buttonsController.onButtonDown += PerformClickActions;
         assetsController.onInterfaceWasLoaded += AllWasLoaded;
         assetsController.onPopupWasClosed += EnableInterface;
 
@@ -140,8 +139,19 @@ public abstract class GenericInterfaceController : MonoBehaviour
 		}
 	}
 
+    /// <summary>
+    /// Removes the handlers that the enable added, so a disabled or destroyed interface takes no
+    /// clicks and no events. Nothing was added if the enable's wait had not finished.
+    /// </summary>
     void OnDisable () 
 	{
+		if (buttonsController != null)
+			buttonsController.onButtonDown -= PerformClickActions;
+		if (assetsController != null)
+		{
+			assetsController.onInterfaceWasLoaded -= AllWasLoaded;
+			assetsController.onPopupWasClosed -= EnableInterface;
+		}
 	}
 
 	public virtual void OnDestroy()

@@ -118,11 +118,12 @@ public abstract partial class GenericPopup : MonoBehaviour {
 
     /// <summary>
     /// Removing a handler that was never added does nothing, so this is harmless if EnablePopup
-    /// never ran.
+    /// never ran. Before Initialize has run there is no buttons controller yet, and nothing to remove.
     /// </summary>
     void OnDestroy()
     {
-        DisablePopup();
+        if (buttonsController != null)
+            DisablePopup();
     }
 
     public virtual void PerformClickActions (GameObject button) {

@@ -241,6 +241,9 @@ public class InGameController : GenericInterfaceController {
 		popupBetweenWaves.ammoButton.interactable = true;
 		popupBetweenWaves.titleText.text = "WAVE " + waveNumber + " SURVIVED";
 		popupBetweenWaves.scoreNumberText.text = LevelController.scorePerLevel.ToString ();
+		// Removed first, so each wave's popup leaves one listener per button.
+		popupBetweenWaves.healthButton.onClick.RemoveListener (ReceiveHealth);
+		popupBetweenWaves.ammoButton.onClick.RemoveListener (ReceiveAmmo);
 		popupBetweenWaves.healthButton.onClick.AddListener (ReceiveHealth);
 		popupBetweenWaves.ammoButton.onClick.AddListener (ReceiveAmmo);
 

@@ -68,8 +68,7 @@ public class SkinController : MonoBehaviour {
 
 		buyButton.gameObject.SetActive (false);
 		GameController.current.GetAchievementManager ().SumbitAchievement(AchievementName.achievement_beautifull);
-		// Equips the material stored by the last selection. EquipSkin saves only when
-		// characterMaterial is set.
+		// Equips the material stored by the last selection, then saves.
 		EquipSkin ();
 		topInfoPanel.UpdateMoney ();
 	}
@@ -95,8 +94,8 @@ public class SkinController : MonoBehaviour {
 		if (characterMaterial != null) {
 			characterMaterial.material = mat;
 			playerProperties.currentSkin.level = skinIndex;
-			gameStatus.SaveGameStatus ();
 		}
+		gameStatus.SaveGameStatus ();
 	}
 
 	private void OnDestroy () {

@@ -92,7 +92,6 @@ public class SpecialWeaponPanel : MonoBehaviour
 
         gameStatus.gameSaves.money[gameStatus.gameSaves.currentPlayer] -= gameConfig.playerProperties[currentPlayer].deffensiveProperties.upgradePrice[playerProperties.specialWeaponLevel.level + 1];
         playerProperties.specialWeaponLevel.level++;
-        playerProperties.armorLevel.level++;
 
         // The displays are refreshed from the new values before saving, so what is saved matches
         // what is shown.

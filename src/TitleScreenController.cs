@@ -548,7 +548,7 @@ public partial class TitleScreenController : GenericInterfaceController
 														"easetype",		 iTween.EaseType.linear,
 														"onstart",		 "ActivatePanel",
 														"onstarttarget", gameObject,
-														"onstartparams", settingsPanel.GetComponent<CanvasGroup>(),
+														"onstartparams", menuPanel.GetComponent<CanvasGroup>(),
 														"oncompletetarget", gameObject));
     }
 
@@ -573,6 +573,7 @@ public partial class TitleScreenController : GenericInterfaceController
         if (gameStatus.gameSaves.tutorialMenu)
         {
             EquipmentButtonOut();          
+            return;
         }
 
         // Returns to the height captured in Start, not to a fixed value.

@@ -20,7 +20,8 @@ public class UnifiedShadow : MonoBehaviour {
     public UnifiedShadow() {
         LightPos = new Vector3(0, 10, 0);
         ShadowAlpha = 0.5f;
-        m_dirMainLight = -Vector3.up;
+        // No light direction yet, so the first update always places the light.
+        m_dirMainLight = Vector3.zero;
     }
 
     void updateLightPos() {

@@ -114,6 +114,7 @@ public class InGameTests : GameTest
         Assert.Equal(0.4f, Slider("LifeBar"), 4);
         EndWave();
         Assert.Equal("WAVE 2 SURVIVED", TextOf("BonusTitle"));
+        Assert.Single(Field<System.Collections.IList>(Find("HealthButton").GetComponent<Button>().onClick, "m_Calls"));
         Click("HealthButton");
         Assert.Equal(100, Player.playerFightingProperties.life);
         Assert.Equal(1, Slider("LifeBar"));
@@ -198,6 +199,10 @@ public class InGameTests : GameTest
         Wait(2);
         Assert.Null(Find("HUD"));
         Assert.True(Interactable("TitleScreen"));
+        // The screens destroyed on the way left no handler behind
+        System.Delegate[] handlers = Field<System.Delegate>(GameController.current.GetButtonsController(), "onButtonDown").GetInvocationList()
+            .Concat(Field<System.Delegate>(GameController.current.GetAssetsController(), "onPopupWasClosed").GetInvocationList()).ToArray();
+        Assert.All(handlers, handler => Assert.True(handler.Target as Object != null));
     }
 
     [Fact]

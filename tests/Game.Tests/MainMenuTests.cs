@@ -47,6 +47,7 @@ public class MainMenuTests : GameTest
         Wait(0.3f);
         At("MenuPanel", 0, 200);
         At("UpgradeButton", 0, -150);
+        Assert.Equal(0, Find("SettingsPanel").GetComponent<CanvasGroup>().alpha);
         Click("MenuButton");
         Wait(0.3f);
         At("MenuPanel", -825, 200);
@@ -176,6 +177,7 @@ public class MainMenuTests : GameTest
         Assert.Equal("LEVEL 3", TextOf("SpecialLevel"));
         Assert.Equal("400", TextOf("SpecialPrice"));
         Assert.Equal(2, OnDisk.playerProperties[2].specialWeaponLevel.level);
+        Assert.Equal(0, OnDisk.playerProperties[2].armorLevel.level);
 
         UpgradeToMax("Special", 2, 3800);
     }

@@ -31,8 +31,11 @@ public class SharedTests : GameTest
     [Fact]
     public void S1_LoadInterfaceInNewSceneLoadsStage1WithTheScreen()
     {
+        int loaded = 0;
+        Assets.onInterfaceWasLoaded += screen => loaded++;
         Assets.LoadInterfaceInNewScene(SceneNames.Stage1, InterfacesName.TitleScreen);
         Wait(1.5f);
+        Assert.Equal(1, loaded);
         Assert.NotNull(Find("HUD"));
         Assert.True(Find("TitleScreen").GetComponent<CanvasGroup>().interactable);
         Assert.Null(Panel);

@@ -73,6 +73,7 @@ namespace Opsive.ThirdPersonController.Integration.FinalIK
         private void OnDisable()
         {
             EventHandler.UnregisterEvent(m_GameObject, "OnDeath", OnDeath);
+            EventHandler.UnregisterEvent<Item>(m_GameObject, "OnInventoryPrimaryItemChange", OnPrimaryItemChange);
         }
         
         /// <summary>
