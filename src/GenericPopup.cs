@@ -118,7 +118,8 @@ public abstract partial class GenericPopup : MonoBehaviour {
 
     /// <summary>
     /// Removing a handler that was never added does nothing, so this is harmless if EnablePopup
-    /// never ran. Before Initialize has run there is no buttons controller yet, and nothing to remove.
+    /// never ran. Before Initialize has run there is no buttons controller yet, and nothing to
+    /// remove.
     /// </summary>
     void OnDestroy()
     {

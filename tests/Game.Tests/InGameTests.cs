@@ -200,9 +200,9 @@ public class InGameTests : GameTest
         Assert.Null(Find("HUD"));
         Assert.True(Interactable("TitleScreen"));
         // The screens destroyed on the way left no handler behind
-        System.Delegate[] handlers = Field<System.Delegate>(GameController.current.GetButtonsController(), "onButtonDown").GetInvocationList()
-            .Concat(Field<System.Delegate>(GameController.current.GetAssetsController(), "onPopupWasClosed").GetInvocationList()).ToArray();
-        Assert.All(handlers, handler => Assert.True(handler.Target as Object != null));
+        System.Delegate clicks = Field<System.Delegate>(GameController.current.GetButtonsController(), "onButtonDown");
+        System.Delegate closes = Field<System.Delegate>(GameController.current.GetAssetsController(), "onPopupWasClosed");
+        Assert.All(clicks.GetInvocationList().Concat(closes.GetInvocationList()), h => Assert.True(h.Target as Object != null));
     }
 
     [Fact]
