@@ -30,7 +30,7 @@ public partial class TitleScreenController : GenericInterfaceController
  
     private  GameStatus    gameStatus;   
 
-    private bool    googlePalyButtonWasPressed;       
+    private bool    googlePlayButtonWasPressed;       
     private bool    socialButtonWasPressed;
     private bool    bottomSecondMenuPanelActive; 
     private bool    settingsMenuPanelActive;    
@@ -69,7 +69,7 @@ public partial class TitleScreenController : GenericInterfaceController
 
         // Clearing the flags means the next social or online press opens its panel instead of
         // closing it.
-        googlePalyButtonWasPressed              = false;
+        googlePlayButtonWasPressed              = false;
         socialButtonWasPressed                  = false;
         bottomSecondMenuPanelActive             = false;
         settingsMenuPanelActive                 = false;
@@ -184,7 +184,7 @@ public partial class TitleScreenController : GenericInterfaceController
         // Both toggle flags are cleared so that returning to the title screen starts with the
         // second bottom panel closed.
         socialButtonWasPressed              = false;
-        googlePalyButtonWasPressed          = false;
+        googlePlayButtonWasPressed          = false;
         // The menu button stays hidden while the upgrade screen is shown. ActivateMenuButton
         // brings it back.
         DeactivateMenuButton();
@@ -223,27 +223,27 @@ public partial class TitleScreenController : GenericInterfaceController
 
         // Three cases: panel closed, so open it with the online content; panel open with online
         // content, so close it; panel open with social content, so slide it out and back in.
-        if (!bottomSecondMenuPanelActive && !googlePalyButtonWasPressed)
+        if (!bottomSecondMenuPanelActive && !googlePlayButtonWasPressed)
         {
-            googlePalyButtonWasPressed = true;
+            googlePlayButtonWasPressed = true;
             socialButtonWasPressed     = false;
             BottomMenuSecondPanelIn();
         }
-        else if (bottomSecondMenuPanelActive && googlePalyButtonWasPressed)
+        else if (bottomSecondMenuPanelActive && googlePlayButtonWasPressed)
         {
             BottomMenuSecondPanelOut();
             socialButtonWasPressed      = false;
-            googlePalyButtonWasPressed  = false;
+            googlePlayButtonWasPressed  = false;
           
         }
-        else if(bottomSecondMenuPanelActive && !googlePalyButtonWasPressed)
+        else if(bottomSecondMenuPanelActive && !googlePlayButtonWasPressed)
         {
             // The coroutine swaps the content by sliding the panel out, waiting, then sliding it
             // back in.
             StartCoroutine((WaitBetweenBottomMenuSecondPanelSlide()));
 
             socialButtonWasPressed      = false;
-            googlePalyButtonWasPressed  = true;
+            googlePlayButtonWasPressed  = true;
           
         }
         // Runs after every branch, so the menu panel leaves whichever case applied.
@@ -267,14 +267,14 @@ public partial class TitleScreenController : GenericInterfaceController
         if (!bottomSecondMenuPanelActive && !socialButtonWasPressed)
         {
             socialButtonWasPressed     = true;
-            googlePalyButtonWasPressed = false;
+            googlePlayButtonWasPressed = false;
             BottomMenuSecondPanelIn();
         }
         else if (bottomSecondMenuPanelActive && socialButtonWasPressed)
         {
             BottomMenuSecondPanelOut();
             socialButtonWasPressed = false;
-            googlePalyButtonWasPressed = false;
+            googlePlayButtonWasPressed = false;
 
         }
         else if(bottomSecondMenuPanelActive && !socialButtonWasPressed)
@@ -282,7 +282,7 @@ public partial class TitleScreenController : GenericInterfaceController
             StartCoroutine((WaitBetweenBottomMenuSecondPanelSlide()));
 
             socialButtonWasPressed      = true;
-            googlePalyButtonWasPressed  = false;
+            googlePlayButtonWasPressed  = false;
  
         }
         MenuPanelOut();
@@ -294,7 +294,7 @@ public partial class TitleScreenController : GenericInterfaceController
         GameController.current.GetSoundController().AddFxSound(GameController.soundHolder, "ButtonSound", false);
 
         socialButtonWasPressed              = false;
-        googlePalyButtonWasPressed          = false;
+        googlePlayButtonWasPressed          = false;
 
         // Settings and the second bottom panel never stay open together, so the second panel is
         // closed first.
@@ -441,7 +441,7 @@ public partial class TitleScreenController : GenericInterfaceController
     /// </summary>
     private void BottomMenuSecondPanelIn()
     {
-        if (googlePalyButtonWasPressed)
+        if (googlePlayButtonWasPressed)
         {
             googlePlayHolder.SetActive(true);
             socialHolder.SetActive(false);
