@@ -54,7 +54,7 @@ public class PrimaryWeaponPanel : MonoBehaviour {
 		} else {
 			// The achievement is submitted every time this runs at max level, including on each
 			// Start.
-			GameController.current.GetAchievementManager ().SumbitAchievement (AchievementName.achievement_upgrader);
+			GameController.current.GetAchievementManager ().SubmitAchievement (AchievementName.achievement_upgrader);
 			upgradeLevelText.text = "LEVEL MAX";
 		}
 	}

@@ -67,7 +67,7 @@ public class SkinController : MonoBehaviour {
 		playerProperties.skinOwned [skinIndex] = 1;
 
 		buyButton.gameObject.SetActive (false);
-		GameController.current.GetAchievementManager ().SumbitAchievement(AchievementName.achievement_beautifull);
+		GameController.current.GetAchievementManager ().SubmitAchievement(AchievementName.achievement_beautifull);
 		// Equips the material stored by the last selection, then saves.
 		EquipSkin ();
 		topInfoPanel.UpdateMoney ();

@@ -69,7 +69,7 @@ public class SpecialWeaponPanel : MonoBehaviour
 
             // Runs every time this branch is reached, which includes Start and each refresh after
             // a purchase.
-            GameController.current.GetAchievementManager().SumbitAchievement(AchievementName.achievement_upgrader);
+            GameController.current.GetAchievementManager().SubmitAchievement(AchievementName.achievement_upgrader);
             upgradeLevelText.text = "LEVEL MAX";
         }
 
