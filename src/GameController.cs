@@ -123,9 +123,9 @@ public partial class GameController : MonoBehaviour
 		float width = Screen.width;
 		float height = Screen.height;
 
-		float aspecRatio = 1.5f;
-		int iWidth = (int) (width / aspecRatio);
-		int iHeight = (int) (height / aspecRatio);
+		float resolutionDivisor = 1.5f;
+		int iWidth = (int) (width / resolutionDivisor);
+		int iHeight = (int) (height / resolutionDivisor);
 
 		if (iWidth >= 600) 
 		{
