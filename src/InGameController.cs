@@ -110,7 +110,7 @@ public class InGameController : GenericInterfaceController {
 
 	public PopupBetweenWaves popupBetweenWaves;
 
-	private bool bonusWasChoose;
+	private bool bonusWasChosen;
 	private bool startCountdown;
 	private float elapsedTime;
 
@@ -233,7 +233,7 @@ public class InGameController : GenericInterfaceController {
 	private void HandleonShowPopupBetweenWaves ( int waveNumber) {
 		
 		DeactivateInterface ();
-		bonusWasChoose = false;
+		bonusWasChosen = false;
 		startCountdown = true;
 		elapsedTime = 0f;
 		popupBetweenWaves.panel.SetActive (true);
@@ -252,7 +252,7 @@ public class InGameController : GenericInterfaceController {
 	}
 
 	private void ReceiveAmmo () {
-		bonusWasChoose = true;
+		bonusWasChosen = true;
 		popupBetweenWaves.healthButton.GetComponent<Animator> ().SetBool ("anim", false);
 		popupBetweenWaves.ammoButton.GetComponent<Animator> ().SetBool ("anim", false);
 		popupBetweenWaves.healthButton.interactable = false;
@@ -270,7 +270,7 @@ public class InGameController : GenericInterfaceController {
 	/// Restores the player's life to maxLife and refreshes the life bar.
 	/// </summary>
 	private void ReceiveHealth () {
-		bonusWasChoose = true;
+		bonusWasChosen = true;
 		popupBetweenWaves.healthButton.GetComponent<Animator> ().SetBool ("anim", false);
 		popupBetweenWaves.ammoButton.GetComponent<Animator> ().SetBool ("anim", false);
 		popupBetweenWaves.healthButton.interactable = false;
@@ -291,7 +291,7 @@ public class InGameController : GenericInterfaceController {
 				startCountdown = false;
 
 				// If no bonus was picked when time runs out, one is picked at random.
-				if (bonusWasChoose) {
+				if (bonusWasChosen) {
 					popupBetweenWaves.panel.SetActive (false);
 				} else {
 					
