@@ -144,7 +144,7 @@ public partial class TitleScreenController : GenericInterfaceController
     }
     #endregion init
 
-    #region Panel animarions
+    #region Panel animations
 
     public void  BottomMenuPanelIn()
     {
@@ -378,7 +378,7 @@ public partial class TitleScreenController : GenericInterfaceController
 
     }
 
-    #endregion Panel animarions
+    #endregion Panel animations
 
     #region ButtonsAction
 
