@@ -29,7 +29,7 @@ public class InGameTests : GameTest
     }
 
     [Fact]
-    public void G1_HudStartsWithLevelMoneyFullLifeEmptyWaveAndFirstTutorialStep()
+    public void HudStartsWithLevelMoneyFullLifeEmptyWaveAndFirstTutorialStep()
     {
         Play();
         Assert.Equal("0", TextOf("LevelText"));
@@ -45,7 +45,7 @@ public class InGameTests : GameTest
     }
 
     [Fact]
-    public void G2_WavesSayPrepareThenWaveFillTheBarAndOpenTheBonusPopup()
+    public void WavesSayPrepareThenWaveFillTheBarAndOpenTheBonusPopup()
     {
         Play();
         Assert.Equal("PREPARE", TextOf("InfoText"));
@@ -72,7 +72,7 @@ public class InGameTests : GameTest
     }
 
     [Fact]
-    public void G2_WavesLoopAfterTheBonusUntilStopGeneratingWaves()
+    public void WavesLoopAfterTheBonusUntilStopGeneratingWaves()
     {
         Play();
         Wait(1.5f);
@@ -90,7 +90,7 @@ public class InGameTests : GameTest
     }
 
     [Fact]
-    public void G3_BonusAmmoRefillsHealthRestoresLifeAndTheHudComesBack()
+    public void BonusAmmoRefillsHealthRestoresLifeAndTheHudComesBack()
     {
         Play();
         Wait(1.5f);
@@ -121,7 +121,7 @@ public class InGameTests : GameTest
     }
 
     [Fact]
-    public void G3_NoBonusChosenPicksOneAtRandomWhenTheFillEnds()
+    public void NoBonusChosenPicksOneAtRandomWhenTheFillEnds()
     {
         Play();
         Wait(1.5f);
@@ -138,7 +138,7 @@ public class InGameTests : GameTest
     }
 
     [Fact]
-    public void G4_TutorialStepsGoOnAndTheLastOneClosesItSavedAsSeen()
+    public void TutorialStepsGoOnAndTheLastOneClosesItSavedAsSeen()
     {
         Play();
         Click("NextButton");
@@ -152,7 +152,7 @@ public class InGameTests : GameTest
     }
 
     [Fact]
-    public void G5_PauseWorksOnlyOnceTheTutorialWasSeen()
+    public void PauseWorksOnlyOnceTheTutorialWasSeen()
     {
         Play();
         Click("PauseButton_InGame");
@@ -179,7 +179,7 @@ public class InGameTests : GameTest
     }
 
     [Fact]
-    public void G6_ExitPopupNoGivesTheHudBackYesLoadsTheMainMenu()
+    public void ExitPopupNoGivesTheHudBackYesLoadsTheMainMenu()
     {
         Play();
         Click("CloseTutorialButton");
@@ -206,7 +206,7 @@ public class InGameTests : GameTest
     }
 
     [Fact]
-    public void G6_ExitPopupWithoutVignetteSlidesAwayWholeAndGivesTheHudBack()
+    public void ExitPopupWithoutVignetteSlidesAwayWholeAndGivesTheHudBack()
     {
         Play();
         Click("CloseTutorialButton");
@@ -224,7 +224,7 @@ public class InGameTests : GameTest
     }
 
     [Fact]
-    public void G7_InventoryArrowsWrapAndTheInventoryButtonEquipsIntoTheHand()
+    public void InventoryArrowsWrapAndTheInventoryButtonEquipsIntoTheHand()
     {
         Play();
         Click("LeftButton");
@@ -243,7 +243,7 @@ public class InGameTests : GameTest
     }
 
     [Fact]
-    public void G8_SecondaryWeaponShootsOnceAPressAndNotWithoutAmmo()
+    public void SecondaryWeaponShootsOnceAPressAndNotWithoutAmmo()
     {
         Play();
         Click("SecondaryButton");
@@ -260,7 +260,7 @@ public class InGameTests : GameTest
     }
 
     [Fact]
-    public void G9_SpecialWeaponFiresOnlyWhenCooledDownThenCoolsAgain()
+    public void SpecialWeaponFiresOnlyWhenCooledDownThenCoolsAgain()
     {
         Play();
         Click("SpecialButton");
@@ -278,7 +278,7 @@ public class InGameTests : GameTest
     }
 
     [Fact]
-    public void G10_LifeBarFollowsLifeAndDeathHidesTheHudWithTheGameOverLut()
+    public void LifeBarFollowsLifeAndDeathHidesTheHudWithTheGameOverLut()
     {
         Play();
         PlayerControllerNew.TriggerLifeChangedEvent(25);
@@ -291,7 +291,7 @@ public class InGameTests : GameTest
     }
 
     [Fact]
-    public void G11_ScoreChangeRefreshesTheXpTextsAndSlider()
+    public void ScoreChangeRefreshesTheXpTextsAndSlider()
     {
         Play();
         Saves.level[2] = 1;
@@ -304,7 +304,7 @@ public class InGameTests : GameTest
     }
 
     [Fact]
-    public void G12_GetBackToFightPanelMissionImageAndTemporaryButtonLock()
+    public void GetBackToFightPanelMissionImageAndTemporaryButtonLock()
     {
         Play();
         InGameController.TriggerShowPanelGetBackToFightEvent(true);
@@ -322,7 +322,7 @@ public class InGameTests : GameTest
     }
 
     [Fact]
-    public void G13_IkBridgeAimsAtTheLookPointRaisesSecondaryAimAndSleepsOnDeath()
+    public void IkBridgeAimsAtTheLookPointRaisesSecondaryAimAndSleepsOnDeath()
     {
         Play();
         Click("InventoryButton");
@@ -347,7 +347,7 @@ public class InGameTests : GameTest
     }
 
     [Fact]
-    public void G14_PickupBobsAndTurnsShadowTakesTheSunLightCentreTheLights()
+    public void PickupBobsAndTurnsShadowTakesTheSunLightCentreTheLights()
     {
         Play();
         Transform pickup = Find("Pickup").transform;

@@ -23,7 +23,7 @@ public class MainMenuTests : GameTest
     }
 
     [Fact]
-    public void M1_StartPlaysMusicLoadsSaveAndEnablesTitleScreen()
+    public void StartPlaysMusicLoadsSaveAndEnablesTitleScreen()
     {
         StartGame(0.05f);
         Assert.False(Open("TitleScreen"));
@@ -41,7 +41,7 @@ public class MainMenuTests : GameTest
     }
 
     [Fact]
-    public void M2_MenuButtonTogglesMenuPanelAndEquipmentButton()
+    public void MenuButtonTogglesMenuPanelAndEquipmentButton()
     {
         Click("MenuButton");
         Wait(0.3f);
@@ -61,7 +61,7 @@ public class MainMenuTests : GameTest
     }
 
     [Fact]
-    public void M3_SettingsButtonSlidesPanelInThenOutAndCameraToMenuPoint()
+    public void SettingsButtonSlidesPanelInThenOutAndCameraToMenuPoint()
     {
         Click("SettingsButton");
         Wait(0.3f);
@@ -81,7 +81,7 @@ public class MainMenuTests : GameTest
     }
 
     [Fact]
-    public void M4_SocialAndGooglePlayOpenCloseAndSwapSecondPanel()
+    public void SocialAndGooglePlayOpenCloseAndSwapSecondPanel()
     {
         Click("SocialButton");
         Wait(0.3f);
@@ -102,7 +102,7 @@ public class MainMenuTests : GameTest
     }
 
     [Fact]
-    public void M5_RateAndLikeOpenTheStore()
+    public void RateAndLikeOpenTheStore()
     {
         Click("SocialButton");
         Wait(0.3f);
@@ -114,7 +114,7 @@ public class MainMenuTests : GameTest
     }
 
     [Fact]
-    public void M6_UpgradeButtonSwapsToUpgradePanelsAndBackReturns()
+    public void UpgradeButtonSwapsToUpgradePanelsAndBackReturns()
     {
         Click("UpgradeButton");
         Wait(0.3f);
@@ -146,7 +146,7 @@ public class MainMenuTests : GameTest
     }
 
     [Fact]
-    public void M7_PrimaryUpgradePaysRaisesLevelAndSaves()
+    public void PrimaryUpgradePaysRaisesLevelAndSaves()
     {
         Click("UpgradeButton");
         Click("PrimaryUpgrade");
@@ -168,7 +168,7 @@ public class MainMenuTests : GameTest
     }
 
     [Fact]
-    public void M8_SpecialUpgradePaysItsOwnLevelUpToMax()
+    public void SpecialUpgradePaysItsOwnLevelUpToMax()
     {
         Click("UpgradeButton");
         Click("SpecialUpgrade");
@@ -183,7 +183,7 @@ public class MainMenuTests : GameTest
     }
 
     [Fact]
-    public void M9_SkinsShowPriceBuyAndEquip()
+    public void SkinsShowPriceBuyAndEquip()
     {
         Renderer character = Find("Character").GetComponent<Renderer>();
         Click("UpgradeButton");
@@ -213,7 +213,7 @@ public class MainMenuTests : GameTest
     }
 
     [Fact]
-    public void M10_SettingsPanelSoundControlsAndReplayTutorial()
+    public void SettingsPanelSoundControlsAndReplayTutorial()
     {
         AudioSource music = Find("SoundHolder").GetComponent<AudioSource>();
         SoundController sound = Get<SoundController>();
@@ -243,7 +243,7 @@ public class MainMenuTests : GameTest
     }
 
     [Fact]
-    public void M11_PlayShowsLoadingPanelLoadsStage1AndEnablesHud()
+    public void PlayShowsLoadingPanelLoadsStage1AndEnablesHud()
     {
         Click("PlayButton");
         LoadingInterface loading = Get<LoadingInterface>();
@@ -258,7 +258,7 @@ public class MainMenuTests : GameTest
     }
 
     [Fact]
-    public void S3_SavesReadBackAtNextStartAndDeleteDataWipesThem()
+    public void SavesReadBackAtNextStartAndDeleteDataWipesThem()
     {
         Click("UpgradeButton");
         Click("PrimaryUpgrade");

@@ -10,7 +10,7 @@ public class SharedTests : GameTest
     static GameObject Panel => Find("LoadingCanvas/LoadingInterface(Clone)");
 
     [Fact]
-    public void S1_LoadNewInterfaceAndLoadInterfaceSwapTheScreenBehindThePanel()
+    public void LoadNewInterfaceAndLoadInterfaceSwapTheScreenBehindThePanel()
     {
         GameObject screen = Find("TitleScreen");
         Assets.LoadNewInterface(InterfacesName.TitleScreen, screen);
@@ -29,7 +29,7 @@ public class SharedTests : GameTest
     }
 
     [Fact]
-    public void S1_LoadInterfaceInNewSceneLoadsStage1WithTheScreen()
+    public void LoadInterfaceInNewSceneLoadsStage1WithTheScreen()
     {
         int loaded = 0;
         Assets.onInterfaceWasLoaded += screen => loaded++;
@@ -42,7 +42,7 @@ public class SharedTests : GameTest
     }
 
     [Fact]
-    public void S1_StartLoadingCoroutineWaitsThenLoadsTheGame()
+    public void StartLoadingCoroutineWaitsThenLoadsTheGame()
     {
         Assets.StartLoadingCoroutine(SceneNames.Game, 1);
         Wait(0.9f);
@@ -53,7 +53,7 @@ public class SharedTests : GameTest
     }
 
     [Fact]
-    public void S1_LoadingPlaysThePanelInAndOutAndAGonePanelIsSkipped()
+    public void LoadingPlaysThePanelInAndOutAndAGonePanelIsSkipped()
     {
         LoadingAnimationManager loading = Get<LoadingAnimationManager>();
         int done = 0;
@@ -72,7 +72,7 @@ public class SharedTests : GameTest
     }
 
     [Fact]
-    public void S2_ButtonsControllerRaisesDownUpAndPressedToItsSubscribers()
+    public void ButtonsControllerRaisesDownUpAndPressedToItsSubscribers()
     {
         Play();
         List<string> heard = new List<string>();
@@ -85,7 +85,7 @@ public class SharedTests : GameTest
     }
 
     [Fact]
-    public void S4_PlaneBoundedQueryTestsBoxesCollectsResultsAndGoesBackToThePool()
+    public void PlaneBoundedQueryTestsBoxesCollectsResultsAndGoesBackToThePool()
     {
         Plane[] cube = new Plane[6];
         for (int i = 0; i < 6; i++)
