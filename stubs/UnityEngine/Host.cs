@@ -123,7 +123,7 @@ namespace UnityEngine
 
 		public static void Wait(float seconds)
 		{
-			int frames = Math.Max(1, (int)Math.Ceiling(seconds * 60 - 1e-4));
+			int frames = Math.Max(1, (int)Math.Ceiling(seconds / Time.Frame - 1e-4));
 			for (int i = 0; i < frames; i++) Step();
 		}
 
