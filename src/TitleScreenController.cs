@@ -240,7 +240,7 @@ public partial class TitleScreenController : GenericInterfaceController
         {
             // The coroutine swaps the content by sliding the panel out, waiting, then sliding it
             // back in.
-            StartCoroutine((WaitBetweenBottomMenuSecondPanelSlide()));
+            StartCoroutine(WaitBetweenBottomMenuSecondPanelSlide());
 
             socialButtonWasPressed      = false;
             googlePlayButtonWasPressed  = true;
@@ -279,7 +279,7 @@ public partial class TitleScreenController : GenericInterfaceController
         }
         else if(bottomSecondMenuPanelActive && !socialButtonWasPressed)
         {
-            StartCoroutine((WaitBetweenBottomMenuSecondPanelSlide()));
+            StartCoroutine(WaitBetweenBottomMenuSecondPanelSlide());
 
             socialButtonWasPressed      = true;
             googlePlayButtonWasPressed  = false;
