@@ -434,7 +434,7 @@ public partial class TitleScreenController : GenericInterfaceController
     }
     #endregion ButtonsAction
 
-    #region FirstBottomPanel
+    #region SecondBottomPanel
 
     /// <summary>
     /// When neither flag is set, both holders keep their current active state.
@@ -509,7 +509,7 @@ public partial class TitleScreenController : GenericInterfaceController
 
         BottomMenuSecondPanelIn();
     }
-    #endregion FirstBottomPanel
+    #endregion SecondBottomPanel
 
     #region SettingsPanel
 
